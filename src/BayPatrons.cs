@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class BayPatrons : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	public void OnClick()
+	{
+		if (Balance.balance < 100)return;
+
+		Balance.balance -= 100;
+		PatronsText.patronsCount += 100;
+	}
+
+}

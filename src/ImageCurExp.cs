@@ -1,0 +1,19 @@
+/*
+ * Fills the image with progress between the current and next level thresholds, capped at index 98;
+ * example: thresholds 100 and 200 with 150 experience give 0.5.
+ */
+using UnityEngine;
+
+public class ImageCurExp : MonoBehaviour {
+
+	void Start () {
+	
+	}
+    void OnEnable()
+    {
+        int expOnCurLvl = AchievementsManager.PlayerLevels[System.Math.Min(AchievementsManager.CurrentLvl + 1, 98)];
+        int expOnPrevLvl = AchievementsManager.PlayerLevels[System.Math.Min(AchievementsManager.CurrentLvl, 98)];
+
+        GetComponent<UnityEngine.UI.Image>().fillAmount = 1f * (CharParameters.inst.Expirence - expOnPrevLvl) / (expOnCurLvl - expOnPrevLvl);
+    }
+}

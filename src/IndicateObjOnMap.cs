@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class IndicateObjOnMap : MonoBehaviour
+{
+	private MiniMapMark mark;
+
+    public MiniMapMark Mark
+    {
+        get { return mark; }
+    }
+    void OnEnable()
+	{
+        SetMarks();
+    }
+
+	void OnDisable()
+	{
+	    mark.target = null;
+	}
+	
+	void OnDestroy()
+	{
+	    mark.target = null;
+	}
+	
+	private void SetMarks ()
+	{
+		MiniMapMark[] marks = FindObjectsOfType<MiniMapMark>();
+		foreach (MiniMapMark q in marks)
+		{
+		    if (q.target == null)
+		    {
+		        q.target = transform;
+                mark = q;
+                return;
+		    }
+		}
+    }
+}

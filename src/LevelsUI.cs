@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+using CYNEZA.Store;
+
+public class LevelsUI : MonoBehaviour {
+
+	public bool customLevelsGrid = false;
+	public LevelButton buttonPrefab;
+	public GameObject container;
+
+	void Awake(){
+	}
+
+	void Start()
+	{
+		if (!customLevelsGrid)
+		{
+			SetupGrid();
+		}
+	}
+
+	void SetupGrid()
+	{
+		buttonPrefab.useStars = LevelsManager.UseStars;
+		for (int i = 0; i < LevelsManager.LevelsCount; i++)
+		{
+			LevelButton button = Instantiate(buttonPrefab);
+			button.transform.SetParent(container.transform, false);
+			button.transform.localScale = new Vector3(1, 1, 1);
+			button.name = "level" + (i+1).ToString();
+			button.levelID = i;
+		}
+	}
+
+
+}
