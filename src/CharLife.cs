@@ -6,7 +6,6 @@
  * reads these lists. The three TakeDamage overloads are layered: each one calls the simpler
  * overload and then adds its own effect.
  */
-using Global;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -22,7 +22,7 @@ public class LevelButton : MonoBehaviour, IPointerUpHandler
 	{
 		if (levelID > 0)
 		{
-			unlocked = LevelsManager.GetStatus(levelID) == true ? true : false;
+			unlocked = LevelsInfo.GetStatus(levelID) == true ? true : false;
 		}
 		else
 		{
@@ -32,7 +32,7 @@ public class LevelButton : MonoBehaviour, IPointerUpHandler
 		levelLabel.enabled = unlocked;
 		if (useStars && unlocked == true)
 		{
-			int pr = LevelsManager.GetProgress(levelID);
+			int pr = LevelsInfo.GetProgress(levelID);
 			for (int i = 0; i < 3; i++)
 			{
 				stars[i].sprite = (i < pr) ? (fill) : (empty);

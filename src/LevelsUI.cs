@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CYNEZA.Store;
 
 public class LevelsUI : MonoBehaviour {
 
@@ -21,8 +20,8 @@ public class LevelsUI : MonoBehaviour {
 
 	void SetupGrid()
 	{
-		buttonPrefab.useStars = LevelsManager.UseStars;
-		for (int i = 0; i < LevelsManager.LevelsCount; i++)
+		buttonPrefab.useStars = LevelsInfo.UseStars;
+		for (int i = 0; i < LevelsInfo.LevelsCount; i++)
 		{
 			LevelButton button = Instantiate(buttonPrefab);
 			button.transform.SetParent(container.transform, false);

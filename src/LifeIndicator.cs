@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.Characters.FirstPerson;
 using UnityStandardAssets.Characters.ThirdPerson;
 
 public class LifeIndicator : MonoBehaviour

@@ -143,7 +143,7 @@ public class MainMenu : MonoBehaviour
 	public void PlayButton()
 	{
 		MediatorUnityAnalytics.ClickButton ("play_button");
-		if (LevelsManager.HasLevels)
+		if (LevelsInfo.HasLevels)
 		{
 			state = State.Levels;
 			LevelsButton ();
@@ -157,7 +157,7 @@ public class MainMenu : MonoBehaviour
 	public void LoadLevel (int id)
 	{
 		ChangeState(State.Loading);
-		LevelsManager.LoadGameLevel (id);
+		LevelsInfo.LoadLevel (id);
 	}
 
 	public void LevelsButton ()

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
-using GooglePlayGames;
 using UnityEngine.Events;
 
 

@@ -10,7 +10,7 @@ public class Stars : MonoBehaviour
 
 	void Start()
 	{
-		if (!LevelsManager.UseStars)
+		if (!LevelsInfo.UseStars)
 		{
 			gameObject.SetActive(false);
 			return;
@@ -22,6 +22,6 @@ public class Stars : MonoBehaviour
 			stars[i].sprite = i < progress ? fill : empty;
 		}
 		
-		LevelsManager.SetProgress(LevelsManager.CurrentLevel, Mathf.Clamp(progress, 0, stars.Length));
+		LevelsInfo.SetProgress(LevelsInfo.GetCurrentLevel(), Mathf.Clamp(progress, 0, stars.Length));
 	}
 }

@@ -1,0 +1,17 @@
+// The start: does the host's part. Builds the scenes the code loads by name, loads the first one and runs the frame loop.
+using System;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		float seconds = args.Length > 0 ? float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : 10f;
+		Scenes.RegisterAll();
+		EngineHost.LoadScene("BeforeMenu");
+		EngineHost.RunSeconds(seconds);
+		Console.WriteLine("Ran " + Time.frameCount + " frames (" + seconds + " s); scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name
+			+ "; exceptions: " + EngineHost.Exceptions.Count);
+		return 0;
+	}
+}

@@ -1,0 +1,10 @@
+public enum AICharacterState
+{
+	None,
+	Neutral,
+	Patrol,
+	Follow,
+	Attack,
+	GetOutFromCar,
+	Escape
+}

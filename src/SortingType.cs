@@ -1,0 +1,8 @@
+/*
+ * How TransformExtension.SortChildrens orders a transform's children.
+ */
+public enum SortingType
+{
+	Union,
+	ByName
+}
