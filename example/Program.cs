@@ -10,6 +10,7 @@ public static class Program
 		Scenes.RegisterAll();
 		EngineHost.LoadScene("BeforeMenu");
 		EngineHost.RunSeconds(seconds);
+		PlayerPrefs.Save(); // the host saves PlayerPrefs when the game quits, as Unity does
 		Console.WriteLine("Ran " + Time.frameCount + " frames (" + seconds + " s); scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name
 			+ "; exceptions: " + EngineHost.Exceptions.Count);
 		return 0;

@@ -11,9 +11,14 @@ public static partial class Scenes
 		EngineHost.RegisterScene("BeforeMenu", BeforeMenu);
 		EngineHost.RegisterScene("Menu", Menu);
 		EngineHost.RegisterScene("Level1", Level1);
+		EngineHost.RegisterScene("ITWUS", () => { });
 	}
 
-	public static void BeforeMenu() { }
-	public static void Menu() { }
-	public static void Level1() { }
+	/// <summary>The level the grid loads: the player with the camera and HUD, and the city around them.</summary>
+	public static void Level1()
+	{
+		LevelPlayer();
+		LevelCity();
+		LevelExtras();
+	}
 }

@@ -141,6 +141,8 @@ public class CasinoController : MonoBehaviour
   public void Close()
   {
     casinoPanel.gameObject.SetActive(false);
+    if (OnLeaveCasino != null)
+      OnLeaveCasino();
   }
 
   public void AddRate()

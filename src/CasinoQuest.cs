@@ -24,6 +24,7 @@ public class CasinoQuest : MonoBehaviour
   {
     CasinoController.Instance.OnWonMoney -= WonMoney;
     CasinoController.Instance.OnLostMoney -= LostMoney;
+    CasinoController.Instance.OnLeaveCasino -= LeaveCasino;
   }
 
   void OnDestroy()

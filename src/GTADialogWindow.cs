@@ -83,6 +83,8 @@ public class GTADialogWindow : MonoBehaviour
 		MediatorUnityAnalytics.TimeOpeningQuestPanel((int)Time.unscaledTime - TimeOpenQuestPanel);
 
 		UIManager.Remove(GetComponent<Canvas>());
+		// Stops the pausing Update, which could otherwise run once more before the destroy takes effect.
+		enabled = false;
 		AppInfo.Instance.Pause = false;
 		Destroy(gameObject);
 	}

@@ -24,6 +24,7 @@ public class HintWeapons : Hint
         NPCEventMaster.Instance.OnNPCDied += OnNPCDied;
         GTAQuestSystem.OnQuestStarted += OnQuestStarted;
         GTAQuestSystem.OnQuestCompleted += OnQuestCompleted;
+        base.Start();
     }
 
     private bool someQuestActive = false;

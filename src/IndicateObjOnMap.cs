@@ -15,12 +15,12 @@ public class IndicateObjOnMap : MonoBehaviour
 
 	void OnDisable()
 	{
-	    mark.target = null;
+	    if (mark) mark.target = null;
 	}
 	
 	void OnDestroy()
 	{
-	    mark.target = null;
+	    if (mark) mark.target = null;
 	}
 	
 	private void SetMarks ()

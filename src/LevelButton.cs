@@ -22,7 +22,7 @@ public class LevelButton : MonoBehaviour, IPointerUpHandler
 	{
 		if (levelID > 0)
 		{
-			unlocked = LevelsInfo.GetStatus(levelID) == true ? true : false;
+			unlocked = LevelsInfo.GetStatus(levelID + 1) == true ? true : false;
 		}
 		else
 		{
@@ -32,7 +32,7 @@ public class LevelButton : MonoBehaviour, IPointerUpHandler
 		levelLabel.enabled = unlocked;
 		if (useStars && unlocked == true)
 		{
-			int pr = LevelsInfo.GetProgress(levelID);
+			int pr = LevelsInfo.GetProgress(levelID + 1);
 			for (int i = 0; i < 3; i++)
 			{
 				stars[i].sprite = (i < pr) ? (fill) : (empty);
@@ -53,7 +53,7 @@ public class LevelButton : MonoBehaviour, IPointerUpHandler
 	{
 		if (unlocked == true)
 		{
-			MainMenu.Instance.LoadLevel (levelID);
+			MainMenu.Instance.LoadLevel (levelID + 1);
 		}
 	}
 }

@@ -33,6 +33,7 @@ public class MoneyPachka : MonoBehaviour
                 MediatorUnityAnalytics.MoneyReceived();
                 _isReceived = true;
                 enabled = false;
+                CancelInvoke("DoIt");
                 // GetComponentsInChildren also returns the root, which is skipped because
                 // deactivating it would stop its AudioSource.
                 foreach (Transform VARIABLE in transform.GetComponentsInChildren<Transform>())

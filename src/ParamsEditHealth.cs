@@ -40,9 +40,9 @@ public class ParamsEditHealth : MonoBehaviour
 
 	public void Reset()
 	{
-		// Each tenth above 1 is turned back into one whole point, truncated toward zero, so a stat
+		// Each tenth above 1 is turned back into one whole point (rounded, as sums of tenths drift), so a stat
 		// of 1 returns nothing.
-		int _n = (int)((CharParameters.inst.Max_health - 1f)/0.1f);
+		int _n = Mathf.RoundToInt((CharParameters.inst.Max_health - 1f)/0.1f);
 		CharParameters.inst.Max_health = 1;
 		CharParameters.inst.ExpirencePoints += _n;
 	}

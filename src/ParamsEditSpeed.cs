@@ -42,7 +42,7 @@ public class ParamsEditSpeed : MonoBehaviour
 
 	public void Reset()
 	{
-		int _n = (int)((CharParameters.inst.Max_speed - 1f)/0.1f);
+		int _n = Mathf.RoundToInt((CharParameters.inst.Max_speed - 1f)/0.1f);
 		CharParameters.inst.Max_speed = 1;
 		CharParameters.inst.ExpirencePoints += _n;
 	}

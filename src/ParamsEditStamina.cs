@@ -42,7 +42,7 @@ public class ParamsEditStamina : MonoBehaviour
 
 	public void Reset()
 	{
-		int _n = (int)((CharParameters.inst.Max_stamina - 1f)/0.1f);
+		int _n = Mathf.RoundToInt((CharParameters.inst.Max_stamina - 1f)/0.1f);
 		CharParameters.inst.Max_stamina = 1;
 		CharParameters.inst.ExpirencePoints += _n;
 	}

@@ -40,9 +40,9 @@ public class ParamsEditStrangth : MonoBehaviour
 
 	public void Reset()
 	{
-		// The cast truncates, so only whole tenths above 1 come back as points before the stat
+		// Whole tenths above 1 come back as points (rounded, as sums of tenths drift) before the stat
 		// drops to 1.
-		int _n = (int)((CharParameters.inst.Max_strangth - 1f)/0.1f);
+		int _n = Mathf.RoundToInt((CharParameters.inst.Max_strangth - 1f)/0.1f);
 		CharParameters.inst.Max_strangth = 1;
 		CharParameters.inst.ExpirencePoints += _n;
 	}

@@ -22,7 +22,7 @@ namespace UnityEngine
         public void Play() { playing = true; startedAt = Time.unscaledTime; }
         public void Stop() => playing = false;
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) EngineHost.s_Heard.Add((clip, volume * volumeScale)); }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayClipAtPoint(clip, position, 1f);
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
@@ -36,6 +36,13 @@ namespace UnityEngine
             source.Play();
             Object.Destroy(go, clip.length);
         }
+    }
+
+    public static partial class EngineHost
+    {
+        internal static readonly List<(AudioClip clip, float volume)> s_Heard = new List<(AudioClip, float)>();
+        /// <summary>The one-shot sounds played so far, with the volume each was played at.</summary>
+        public static IReadOnlyList<(AudioClip clip, float volume)> Heard => s_Heard;
     }
 }
 

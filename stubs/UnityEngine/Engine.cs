@@ -134,6 +134,7 @@ namespace UnityEngine
 			s_Active = null; s_PendingScene = null; s_Building = false; s_FixedAccum = 0;
 			Time.s_Time = Time.s_Unscaled = Time.s_Delta = Time.s_UnscaledDelta = Time.s_FixedTime = 0;
 			Time.timeScale = 1; Time.frameCount = 0;
+			Input.Clear(); Application.openedUrls.Clear(); Application.quitCalled = false; Application.platform = Application.machinePlatform;
 		}
 
 		/// <summary>Loads a registered scene at once (outside the frame loop).</summary>
@@ -209,7 +210,7 @@ namespace UnityEngine
 					if (Time.time < inv.due || !s_Invokes.Contains(inv)) continue;
 					if (inv.owner.m_Destroyed) { s_Invokes.Remove(inv); continue; }
 					if (inv.rate > 0) inv.due += inv.rate; else s_Invokes.Remove(inv);
-					if (inv.owner.m_GameObject.activeInHierarchy) inv.owner.Message(inv.method);
+					inv.owner.Message(inv.method);   // invokes go on while the object is inactive
 				}
 				RunCoroutines(Phase.Update);
 				foreach (var b in Live()) if (b.m_Started && b.isActiveAndEnabled) b.Message("LateUpdate");
@@ -279,19 +280,28 @@ namespace UnityEngine.SceneManagement
 		public static Scene GetActiveScene() => new Scene { m_Info = EngineHost.s_Active };
 		public static Scene GetSceneAt(int index) => GetActiveScene();
 
-		static EngineHost.SceneInfo Get(string name) => EngineHost.Find(name) ?? throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-		static EngineHost.SceneInfo Get(int index) => EngineHost.s_Scenes.FirstOrDefault(s => s.index == index) ?? throw new ArgumentException("Cannot load scene: Invalid scene index " + index);
+		// A scene that the host did not register is not loaded: Unity logs an error and goes on.
+		static EngineHost.SceneInfo Get(EngineHost.SceneInfo s, object name)
+		{
+			if (s == null) Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+			return s;
+		}
+		static EngineHost.SceneInfo Get(string name) => Get(EngineHost.Find(name), name);
+		static EngineHost.SceneInfo Get(int index) => Get(EngineHost.s_Scenes.FirstOrDefault(s => s.index == index), index);
 
-		public static void LoadScene(string sceneName) => EngineHost.RequestLoad(Get(sceneName));
-		public static void LoadScene(int sceneBuildIndex) => EngineHost.RequestLoad(Get(sceneBuildIndex));
+		public static void LoadScene(string sceneName) => Load(Get(sceneName));
+		public static void LoadScene(int sceneBuildIndex) => Load(Get(sceneBuildIndex));
 		public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
 		public static AsyncOperation LoadSceneAsync(string sceneName) => Async(Get(sceneName));
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Async(Get(sceneBuildIndex));
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Async(Get(sceneName));
 
+		static void Load(EngineHost.SceneInfo s) { if (s != null) EngineHost.RequestLoad(s); }
+
 		// An asynchronous load takes a few frames, its progress stopping at 0.9 while activation is held back.
 		static AsyncOperation Async(EngineHost.SceneInfo s)
 		{
+			if (s == null) return null;
 			var op = new AsyncOperation { m_Frames = 4 };
 			op.m_Complete = () => EngineHost.RequestLoad(s);
 			EngineHost.s_Loading.Add(op);

@@ -38,7 +38,7 @@ namespace UnityEngine.Events
             foreach (PersistentCall c in calls.ToArray())
             {
                 if (c == null || c.target == null || string.IsNullOrEmpty(c.method)) continue;
-                int n = c.argument != null ? 1 : args.Length;
+                int n = string.IsNullOrEmpty(c.argument) ? args.Length : 1;
                 IEnumerable<object> owners = c.target is GameObject g
                     ? new object[] { g }.Concat(g.GetComponents<Component>()) : new object[] { c.target };
                 foreach (object o in owners)
@@ -46,7 +46,7 @@ namespace UnityEngine.Events
                     MethodInfo m = o.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                         .FirstOrDefault(x => x.Name == c.method && x.GetParameters().Length == n);
                     if (m == null) continue;
-                    object[] a = c.argument == null ? args : new[] { Convert.ChangeType(c.argument,
+                    object[] a = string.IsNullOrEmpty(c.argument) ? args : new[] { Convert.ChangeType(c.argument,
                         m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
                     m.Invoke(o, BindingFlags.DoNotWrapExceptions, null, a, null);
                     break;

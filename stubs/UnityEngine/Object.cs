@@ -163,7 +163,7 @@ namespace UnityEngine
 			if (was == now || EngineHost.s_Building) return;
 			foreach (var t in transform.SelfAndDescendants())
 			{
-				if (!t.gameObject.m_ActiveSelf) continue;
+				if (t != transform && !t.gameObject.m_ActiveSelf) continue;
 				foreach (var c in t.gameObject.m_Components.ToArray())
 					if (c is MonoBehaviour mb)
 					{

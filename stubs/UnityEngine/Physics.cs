@@ -25,6 +25,7 @@ namespace UnityEngine
         public RigidbodyConstraints constraints;
         public CollisionDetectionMode collisionDetectionMode;
         Vector3 v;
+        internal bool m_Grounded;
         public Vector3 velocity { get => v; set => v = value; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
 
@@ -40,7 +41,10 @@ namespace UnityEngine
         internal void Integrate(float dt)
         {
             if (isKinematic) return;
-            if (useGravity) v += Physics.gravity * dt;
+            // A body resting on a static collider (m_Grounded, found in the last step) stops falling.
+            if (useGravity && !(m_Grounded && v.y <= 0)) v += Physics.gravity * dt;
+            if (m_Grounded && v.y < 0) v.y = 0;
+            m_Grounded = false;
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
@@ -251,6 +255,9 @@ namespace UnityEngine
         // One fixed step: move the bodies, then send trigger enter/stay/exit and collision enter for overlapping pairs.
         public static void Simulate(float step)
         {
+            // A body does not move into a solid object it touched in the last step.
+            foreach (var (ra, rb, n) in contacts) Stop(ra, rb, n);
+            contacts.Clear();
             foreach (var body in Object.FindObjectsOfType<Rigidbody>()) body.Integrate(step);
             var all = Colliders(AllLayers, QueryTriggerInteraction.Collide).OrderBy(x => x.c.GetInstanceID()).ToList();
             var bodies = all.Select(x => x.c.attachedRigidbody).ToArray();
@@ -266,8 +273,10 @@ namespace UnityEngine
                     // Collisions need a non-kinematic body on one side; triggers any body.
                     if (!trig && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
                     if ((ga.Center - gb.Center).magnitude > ga.Reach + gb.Reach + 1e-3f || !ga.Overlaps(gb, out var p)) continue;
+                    if (!trig && (rb == null ? gb : ra == null ? ga : null)?.Normal(p).y > 0.5f) (ra ?? rb).m_Grounded = true;
                     var key = (ca.GetInstanceID(), cb.GetInstanceID());
                     bool fresh = !pairs.TryGetValue(key, out var old) || !ReferenceEquals(old.a, ca) || !ReferenceEquals(old.b, cb) || old.trigger != trig;
+                    if (!trig) contacts.Add((ra, rb, gb.Normal(p)));
                     now[key] = (ca, cb, trig);
                     if (trig) { string m = fresh ? "OnTriggerEnter" : "OnTriggerStay"; send.Add(() => { Tell(ca, m, cb); Tell(cb, m, ca); }); }
                     else if (fresh)
@@ -281,6 +290,18 @@ namespace UnityEngine
                 if (trig && !now.ContainsKey(key) && a.Live && b.Live) send.Add(() => { Tell(a, "OnTriggerExit", b); Tell(b, "OnTriggerExit", a); });
             pairs = now;
             foreach (var s in send) s();
+        }
+
+        static readonly List<(Rigidbody a, Rigidbody b, Vector3 n)> contacts = new();
+
+        // Takes away the speed at which a and b approach along n (the normal out of b's collider), shared by their masses.
+        static void Stop(Rigidbody a, Rigidbody b, Vector3 n)
+        {
+            float ia = a != null && !a.isKinematic ? 1 / a.mass : 0, ib = b != null && !b.isKinematic ? 1 / b.mass : 0;
+            float vn = Vector3.Dot((a != null ? a.velocity : Vector3.zero) - (b != null ? b.velocity : Vector3.zero), n);
+            if (vn >= 0 || ia + ib == 0) return;
+            if (ia > 0) a.velocity -= n * (vn * ia / (ia + ib));
+            if (ib > 0) b.velocity += n * (vn * ib / (ia + ib));
         }
 
         static Collision Hit(Collider self, Collider other, Geo otherShape, Vector3 p, Rigidbody mine, Rigidbody theirs) => new Collision

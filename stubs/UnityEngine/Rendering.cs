@@ -32,7 +32,14 @@ namespace UnityEngine
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
         public float aspect => (float)pixelWidth / pixelHeight;
 
-        public void Render() { }
+        // Nothing is drawn; the image effects on the camera's object get OnRenderImage(source, target).
+        public void Render()
+        {
+            foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
+                if (b.isActiveAndEnabled)
+                    b.GetType().GetMethod("OnRenderImage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+                        ?.Invoke(b, new object[] { null, targetTexture });
+        }
 
         // Camera space: x right, y up, z = depth along the camera's forward.
         public Vector3 WorldToScreenPoint(Vector3 position)
@@ -62,6 +69,7 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; mainTextureOffset = source.mainTextureOffset; textures = new Dictionary<string, Texture>(source.textures); }
         public void SetTexture(string name, Texture value) => textures[name] = value;
+        public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
     }
 
     public partial class Texture : Object

@@ -53,6 +53,12 @@ namespace Quest.Racing
             GetCheckPoint.OnEvenetTriggerEnter.AddListener(OnEventTriggerEnter);
         }
 
+        private void OnDestroy()
+        {
+            // The checkpoint event is static: a finished race must not keep answering the next one's checkpoints.
+            GetCheckPoint.OnEvenetTriggerEnter.RemoveListener(OnEventTriggerEnter);
+        }
+
         private void Update()
         {
             if (started)

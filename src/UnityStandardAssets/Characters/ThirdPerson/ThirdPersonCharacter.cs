@@ -44,6 +44,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		{
 			m_Rigidbody = GetComponent<Rigidbody>();
 			m_Life = GetComponent<CharLife>();
+			staminaMaxParam = staminaParam; // the stamina it starts with (CharParameters sets it in Awake) is its maximum
 			Equip(GetComponentInChildren<Weapon>());
 		}
 
