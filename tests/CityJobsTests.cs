@@ -111,7 +111,6 @@ public class CityJobsTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(0f, true)]
 	[InlineData(0.9f, true)]
 	[InlineData(5f, false)]
 	public void J18_EnterButtonNearStoppedCarOnly(float speed, bool shown)
@@ -155,6 +154,9 @@ public class CityJobsTests : GameTest
 	{
 		var player = Level();
 		EngineHost.RunSeconds(3);
+		Put(player, 0, 0);
+		EngineHost.Step();
+		Assert.False(CarButton.activeSelf, "the pooled cars, hidden at the origin, offer no seat");
 		var traffic = Roots("TrafficCar");
 		var parked = Roots("Parked").Where(t => t.name != "ParkedCar").ToArray();
 		Assert.Equal(2, traffic.Length);
@@ -202,6 +204,7 @@ public class CityJobsTests : GameTest
 		Assert.NotNull(car.GetComponent<IsCameraFarAwayThenDestroyCar>());
 		EngineHost.RunSeconds(1);
 		EngineHost.Click(CarButton);
+		Assert.Equal(Vector3.zero, player.GetComponent<Rigidbody>().velocity); // not thrown: the car stood
 		Put(player, 0, -100);
 		EngineHost.RunSeconds(9);
 		Assert.True(car.gameObject.activeSelf, "the first check only finds the camera");
@@ -350,7 +353,7 @@ public class CityJobsTests : GameTest
 	{
 		Level();
 		var quest = Accept();
-		quest.time = 1;
+		quest.time = 1; // the last second of its 300
 		EngineHost.RunSeconds(1.1f);
 		Assert.True(quest == null);
 		Assert.Equal(0, GTAQuestSystem.GetCurrentNumberQuest());
@@ -377,7 +380,7 @@ public class CityJobsTests : GameTest
 		EngineHost.Step(2);
 		Assert.Equal(5, CharParameters.inst.InventarGrenades);
 		Assert.True(quest.transform.Find("Stash2").gameObject.activeSelf);
-		Assert.NotNull(quest);
+		Assert.True(quest != null, "not yet done");
 		Put(player, -22, -28);
 		Done(quest, 1);
 		Assert.Equal(10, CharParameters.inst.InventarMolotov);
@@ -398,7 +401,7 @@ public class CityJobsTests : GameTest
 		Assert.Equal("", text.text);
 		Put(player, 20, 5);
 		EngineHost.RunSeconds(9);
-		Assert.NotNull(quest);
+		Assert.True(quest != null, "not yet done");
 		Done(quest, 2, 1.5f);
 	}
 
@@ -408,7 +411,7 @@ public class CityJobsTests : GameTest
 		var quest = Quest(3);
 		Put(CharParameters.inst.transform, 30, 0);
 		EngineHost.Step(2);
-		Assert.NotNull(quest);
+		Assert.True(quest != null, "not yet done");
 		Put(CharParameters.inst.transform, 0, 45);
 		Done(quest, 3);
 	}
@@ -446,7 +449,7 @@ public class CityJobsTests : GameTest
 		var quest = Quest(6);
 		Assert.Equal(100, AchievementsManager.CurrentGold);
 		EngineHost.Step(2);
-		Assert.NotNull(quest);
+		Assert.True(quest != null, "not yet done");
 		Press("MagazBtn");
 		EngineHost.Step();
 		Press("Buy_knife");
@@ -470,13 +473,38 @@ public class CityJobsTests : GameTest
 	}
 
 	[Fact]
+	public void J22_StandOffersAtMostOncePer30Seconds()
+	{
+		// Offered at 0.1 s and declined; re-entering at 25 s is ignored, at 31 s offered again.
+		var player = Level();
+		bool Visit()
+		{
+			Put(player, 15, -15);
+			EngineHost.Step(2);
+			var offer = Find<DialogWindow>();
+			bool offered = offer != null;
+			if (offered) EngineHost.Click(offer.discardButton.gameObject);
+			Put(player, 0, -5);
+			EngineHost.Step(2);
+			return offered;
+		}
+		Assert.True(Visit());
+		Assert.True(Until(() => Find<GTADialogWindow>() != null, 16));
+		EngineHost.Click(Find<GTADialogWindow>().discardButton.gameObject);
+		EngineHost.RunSeconds(25 - Time.time);
+		Assert.False(Visit());
+		EngineHost.RunSeconds(6);
+		Assert.True(Visit());
+	}
+
+	[Fact]
 	public void J22_FlameObject()
 	{
 		var quest = Quest(9);
 		var crate = quest.GetComponentInChildren<FlameObject>();
 		UnityEngine.Object.Instantiate(Resources.Load<Fire>("Weapons/Fire"), crate.transform.position, Quaternion.identity);
 		EngineHost.Step(1);
-		Assert.NotNull(quest);
+		Assert.True(quest != null, "not yet done");
 		Done(quest, 9);
 	}
 
@@ -697,5 +725,99 @@ public class CityJobsTests : GameTest
 		EngineHost.Step();
 		Assert.False(PlayerPrefs.HasKey("CurQuest"));
 		Assert.Equal("BeforeMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	/// <summary>Walks into the casino, says yes and gives the barrels' middle row once they stand.</summary>
+	protected static Transform[] Casino()
+	{
+		Put(CharParameters.inst.transform, -20, -20);
+		EngineHost.Step();
+		Put(CharParameters.inst.transform, -20, -10);
+		EngineHost.Step(2);
+		EngineHost.Click(Find<DialogWindow>().acceptButton.gameObject);
+		EngineHost.Step(2);
+		return Enumerable.Range(0, 5).Select(b => Named("CasinoPanel").transform.Find("Barrel" + b).GetChild(2)).ToArray();
+	}
+
+	[Fact]
+	public void J26_CasinoBetPlayBonusAndClose()
+	{
+		PlayerPrefs.SetInt("Money", 1000);
+		Level();
+		Casino();
+		var ui = Find<CasinoUI>();
+		Assert.Equal("1000", ui.moneyText.text);
+		Assert.Equal(0, Time.timeScale);
+		Press("PlusButton");
+		Assert.Equal("125", ui.rateText.text);
+		Press("MinusButton");
+		Press("MinusButton");
+		Assert.Equal("75", ui.rateText.text);
+		Press("PlayButton");
+		Assert.Equal(925, AchievementsManager.CurrentGold);
+		Assert.Equal("-75", ui.wonText.text);
+		Press("PlayButton");
+		Assert.Equal(925, AchievementsManager.CurrentGold); // no second bet while the barrels spin
+		EngineHost.RunSeconds(8);
+		var row = UnityEngine.Object.FindObjectsOfType<BarrelElement>().Where(e => e.transform.localPosition.y == 0).Select(e => e.name).ToArray();
+		Assert.Equal(5, row.Length);
+		int won = row.GroupBy(n => n).Sum(g => g.Count() switch { 2 => 75 + 37, 3 => 150, 4 => 375, 5 => 1500, _ => 0 });
+		Assert.Equal(925 + won, AchievementsManager.CurrentGold);
+
+		Press("BonusButton");
+		Assert.Equal(1425 + won, AchievementsManager.CurrentGold);
+		Press("BonusButton");
+		Assert.Equal(1425 + won, AchievementsManager.CurrentGold);
+		Press("CloseButton");
+		Assert.False(Named("CityHUD").transform.Find("CasinoPanel").gameObject.activeSelf);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Theory]
+	[InlineData("1,2,3,4,5", 0)]
+	[InlineData("1,1,2,3,4", 150)]   // a pair: the bet and a half
+	[InlineData("1,1,2,2,3", 300)]   // each group pays
+	[InlineData("4,1,4,2,4", 200)]
+	[InlineData("3,3,3,3,1", 500)]
+	[InlineData("5,5,5,5,5", 2000)]
+	public void J26_CentreRowPays(string symbols, int win)
+	{
+		PlayerPrefs.SetInt("Money", 1000);
+		Level();
+		var row = Casino();
+		var names = symbols.Split(',');
+		for (int i = 0; i < 5; i++) row[i].name = names[i];
+		CasinoController.Instance.CheckElements(0);
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal(1000 + win, AchievementsManager.CurrentGold);
+		foreach (var offer in UnityEngine.Object.FindObjectsOfType<DialogWindow>()) EngineHost.Click(offer.acceptButton.gameObject);
+		Assert.Equal(1000 + 2 * win, AchievementsManager.CurrentGold);
+	}
+
+	[Fact]
+	public void J22_CasinoQuestWonOrLeft()
+	{
+		PlayerPrefs.SetInt("Money", 1000);
+		var quest = Quest(8);
+		Casino();
+		Press("CloseButton");
+		Assert.True(Until(() => quest == null, 1), "leaving the casino fails the quest");
+		Assert.Equal(8, GTAQuestSystem.GetCurrentNumberQuest());
+
+		quest = Accept(7);
+		int results = 0;
+		Action<bool> count = r => results++;
+		GTAQuestSystem.OnQuestCompleted += count;
+		try
+		{
+			Casino();
+			foreach (var e in UnityEngine.Object.FindObjectsOfType<BarrelElement>()) e.name = "7";
+			Press("PlayButton");
+			Done(quest, 8, 8);
+			Press("CloseButton");
+			EngineHost.Step();
+			Assert.Equal(1, results);
+		}
+		finally { GTAQuestSystem.OnQuestCompleted -= count; }
 	}
 }

@@ -10,7 +10,7 @@ public abstract class GameTest : IDisposable
 {
 	static GameTest()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json"));
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "game-tests-playerprefs-" + Environment.ProcessId + ".json"));
 	}
 
 	protected GameTest()
