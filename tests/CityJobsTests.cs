@@ -300,6 +300,17 @@ public class CityJobsTests : GameTest
 	}
 
 	[Fact]
+	public void J20_FractionMapHoldsDirectedRelationsForEveryFraction()
+	{
+		var map = FractionMap.Instance;
+		Assert.Equal("FractionMap", map.name);
+		Assert.Equal(System.Enum.GetNames(typeof(NPCFraction)).Length, map.fractions.GetLength(0));
+		map.SetRelation(NPCFraction.StandartNPC, NPCFraction.Cops, -1);
+		Assert.Equal(-1, map.GetRelation(NPCFraction.StandartNPC, NPCFraction.Cops));
+		Assert.Equal(0, map.GetRelation(NPCFraction.Cops, NPCFraction.StandartNPC));
+	}
+
+	[Fact]
 	public void J20_BossFleesAndSendsDefenders()
 	{
 		var player = Level();

@@ -251,7 +251,7 @@ namespace UnityEngine
 
 		internal static void StopCoroutinesOf(object owner)
 		{
-			foreach (var co in s_Coroutines) if (co.m_Owner == owner || co.m_Owner.m_GameObject == owner) co.m_Done = true;
+			foreach (var co in s_Coroutines) if (ReferenceEquals(co.m_Owner, owner) || ReferenceEquals(co.m_Owner.m_GameObject, owner)) co.m_Done = true;
 		}
 	}
 }

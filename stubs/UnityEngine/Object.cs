@@ -474,7 +474,7 @@ namespace UnityEngine
 			var list = new List<FieldInfo>();
 			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized && IsSerializable(f.FieldType))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && IsSerializable(f.FieldType))
 						list.Add(f);
 			return s_Fields[type] = list.ToArray();
 		}
@@ -485,7 +485,7 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(t.GetGenericArguments()[0]);
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
-			return (t.IsSerializable || t.IsDefined(typeof(SerializableAttribute), false)) && !t.IsAbstract && !t.IsInterface && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericTypeDefinition && !(t.IsGenericType && !t.IsValueType && t.Namespace?.StartsWith("System") == true);
+			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsInterface && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericTypeDefinition && !(t.IsGenericType && !t.IsValueType && t.Namespace?.StartsWith("System") == true);
 		}
 
 		// Null serialized strings, arrays, lists and [Serializable] classes start empty, as Unity's serializer leaves them.
