@@ -12,7 +12,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 	public class ThirdPersonCharacter : MonoBehaviour
 	{
 		[SerializeField] float m_MoveSpeed = 4f;        // units per second at full input and multiplier 1
-		[SerializeField] float m_TurnSpeed = 360f;      // degrees per second
+		[SerializeField] float m_TurnSpeed = 360f;      // degrees per second per radian of turn amount
 		[SerializeField] float m_StaminaRegen = 0.1f;   // stamina regained per second
 		[SerializeField] float m_StandUpDelay = 3f;     // seconds lying after a knock-down
 		[SerializeField] float m_PunchDamage = 10f;     // the fist, used when no melee weapon is held
@@ -67,8 +67,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				move.Normalize();
 			Vector3 local = transform.InverseTransformDirection(move);
 			float turn = Mathf.Atan2(local.x, local.z);
-			float maxTurn = m_TurnSpeed * Time.deltaTime;
-			transform.Rotate(0, Mathf.Clamp(turn * Mathf.Rad2Deg, -maxTurn, maxTurn), 0);
+			// The body turns in proportion to how far off the move is: the turn amount (radians) times the turn speed.
+			transform.Rotate(0, turn * m_TurnSpeed * Time.deltaTime, 0);
 			m_Animator.SetFloat("Forward", move.magnitude);
 			m_Animator.SetFloat("Turn", turn);
 
