@@ -2,6 +2,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.ThirdPerson;
+using UnityStandardAssets.CrossPlatformInput;
 
 public static partial class Scenes
 {
@@ -39,7 +40,7 @@ public static partial class Scenes
 		Build.Go("SoundPlayer", null, typeof(SoundPlayer));
 		Build.Go("MMusic", null, typeof(MMusic));
 
-		// The HUD: walking and driving controls, the car button, indicators, the end panel.
+		// The HUD: walking and driving controls (each with a joystick of its own), the attack button, the car button, indicators, the end panel.
 		var hud = Build.Canvas("HUD").gameObject;
 		var user = Build.Ui("UserPanel", hud.transform).transform;
 		hud.Add<UIManager>(("mainPanel", user), ("bannerPanel", Build.Ui("Banner", hud.transform).transform));
@@ -47,11 +48,21 @@ public static partial class Scenes
 		hud.Add<GameMenu>(("userPanel", user.gameObject), ("endPanel", end), ("goldText", Build.Text("Gold", end.transform)),
 			("xpText", Build.Text("Xp", end.transform)), ("replayButton", Build.Button("ReplayButton", end.transform)));
 
+		void Joystick(string name, Transform parent)
+		{
+			var joy = Build.Ui(name, parent, typeof(Image), typeof(Animator));
+			joy.Add<MobileJoystick>(("joyAnimator", joy.GetComponent<Animator>()), ("trBackGround", Build.Image("Background", joy.transform).transform), ("trStick", Build.Image("Stick", joy.transform).transform));
+		}
 		var walk = Build.Ui("WalkControls", user);
-		var joy = Build.Ui("MobileJoystick", walk.transform, typeof(Image), typeof(Animator));
-		joy.Add<MobileJoystick>(("joyAnimator", joy.GetComponent<Animator>()), ("trBackGround", Build.Image("Background", joy.transform).transform), ("trStick", Build.Image("Stick", joy.transform).transform));
+		Joystick("MobileJoystick", walk.transform);
 		Build.Button("WeaponButton", walk.transform).onClick.AddListener(tpc.SwitchWeapon);
+		var attack = Build.Image("AttackButton", walk.transform).gameObject;
+		attack.SetActive(false);   // its virtual button is registered on enable, under the name set here
+		attack.Add<ButtonHandler>(("Name", "Fire1"));
+		attack.SetActive(true);
 		var drive = Build.Ui("DriveControls", user, typeof(RCC_MobileButtons), typeof(RCC_DashboardInputs));
+		drive.SetActive(false);    // hidden until the player is in a car; its joystick feeds the same axes then
+		Joystick("DriveJoystick", drive.transform);
 		var carBtn = Build.Button("CarEnterBtn", user);
 		carBtn.onClick.AddListener(carBtn.gameObject.Add<CarEnterBtn>(("carController", drive), ("charController", walk)).OnClick);
 
@@ -108,6 +119,6 @@ public static partial class Scenes
 		gunShop.Add<BoxCollider>(("isTrigger", true), ("center", new Vector3(0, 1, 0)), ("size", new Vector3(3, 2, 3)));
 		gunShop.Add<ShowPanelByTrigger>(("panel", shop.transform));
 
-		foreach (var go in new[] { end, panel, shop, drive }) go.SetActive(false);
+		foreach (var go in new[] { end, panel, shop }) go.SetActive(false);
 	}
 }

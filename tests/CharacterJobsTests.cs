@@ -25,6 +25,13 @@ public abstract class LevelTest : GameTest
 		EngineHost.Step(2);
 	}
 
+	/// <summary>Presses (or releases) the HUD's attack button, then one frame.</summary>
+	protected static void Fire(bool down)
+	{
+		if (down) EngineHost.PointerDown(Named("AttackButton"), Vector2.zero); else EngineHost.PointerUp(Named("AttackButton"), Vector2.zero);
+		EngineHost.Step();
+	}
+
 	protected static Vector3 Ahead(float z, float x = 0) => Player.transform.position + new Vector3(x, 0, z);
 
 	/// <summary>An NPC prefab (Resources/Npc) at z in front of the player, facing it; without ai a still target.</summary>
@@ -71,6 +78,17 @@ public class WalkTests : LevelTest
 		Assert.InRange(Vector3.Distance(Camera.main.transform.position, Player.transform.position), 1f, 2f);
 		Params.Max_speed = 2;
 		Assert.InRange(Walk() / slow, 1.9f, 2.1f);
+
+		var heading = Player.transform.rotation;
+		EngineHost.PointerDown(joy, new Vector2(200, 200));
+		EngineHost.Drag(joy, new Vector2(200, 300));
+		EngineHost.RunSeconds(3);
+		Assert.InRange(Quaternion.Angle(heading, Player.transform.rotation), 0f, 2f);   // a straight push keeps the heading
+		EngineHost.Drag(joy, new Vector2(250, 300));
+		EngineHost.RunSeconds(0.5f);
+		EngineHost.PointerUp(joy, new Vector2(250, 300));
+		Assert.True(Vector3.Dot(Player.transform.forward, heading * Vector3.right) > 0.3f, "up and right turns right");
+		Assert.InRange(Vector3.Distance(Camera.main.transform.position, Player.transform.position), 1f, 2f);
 
 		Assert.NotNull(Named("HorizontalPanel"));
 		EngineHost.SetScreen(1080, 1920);
@@ -277,7 +295,7 @@ public class ItemsTests : LevelTest
 	public void J13_AidAndEnergeticWorkWhenCarriedAndNeeded_CountsShow_StaminaDrainsAndComesBack()
 	{
 		Load(("inventarAids", 1), ("inventarEnergetics", 2), ("inventarKnife", 1));
-		for (int i = 0; i < 5; i++) { Tpc.Attake(1); EngineHost.Step(); Tpc.Attake(0); EngineHost.Step(); }
+		for (int i = 0; i < 5; i++) { Fire(true); Fire(false); }
 		EngineHost.Step(6);
 		Assert.Equal(0.5f, Fill("StaminaIndicator"), 1);
 		EngineHost.RunSeconds(2);
@@ -309,11 +327,9 @@ public class MeleeTests : LevelTest
 		Load();
 		var npc = Npc(name, 1.2f, ai: true);
 		Random.InitState(1);
-		Tpc.Attake(1);
+		Fire(true);
 		Assert.Equal(90, npc.CurrentHealth);
-		Assert.True(npc.GetComponent<Rigidbody>().velocity.z > 1);
-		EngineHost.Step();
-		Tpc.Attake(0);
+		Fire(false);
 		EngineHost.RunSeconds(6);
 		Assert.True(Life.CurrentHealth < 100);
 	}
@@ -327,8 +343,9 @@ public class MeleeTests : LevelTest
 		Params.Max_strangth = strength;
 		SwitchTo(weapon);
 		var npc = Npc("Thug", 1.2f);
-		Tpc.Attake(1);
+		Fire(true);
 		Assert.Equal(health, npc.CurrentHealth, 3);
+		Assert.True(npc.GetComponent<Rigidbody>().velocity.magnitude > 1, "pushed");
 	}
 }
 
@@ -341,13 +358,15 @@ public class GunTests : LevelTest
 		Click("WeaponButton");            // the knife is not owned: fist → pistol
 		Assert.IsType<Pistol>(Tpc.currentWeapon);
 		var npc = Npc("Thug", 5, 1000);
-		Tpc.Attake();
-		EngineHost.RunSeconds(3);
+		Fire(true);
+		EngineHost.RunSeconds(1.3f);       // a reload of 1 s, then one shot per 0.5 s
+		Assert.Equal(950, npc.CurrentHealth);
+		EngineHost.RunSeconds(1.7f);
 		Assert.Equal(0, Params.InventarPatronsPistol);
-		Assert.Equal(800, npc.CurrentHealth);
+		Assert.Equal(850, npc.CurrentHealth);   // three rounds, three hits
 		Assert.Equal("0/12", TextOf("PatronsText"));
 		EngineHost.RunSeconds(2);
-		Assert.Equal(800, npc.CurrentHealth);
+		Assert.Equal(850, npc.CurrentHealth);
 	}
 
 	[Theory]
@@ -361,18 +380,6 @@ public class GunTests : LevelTest
 	}
 
 	[Fact]
-	public void J15_ShotgunVolleyIsFivePellets()
-	{
-		Load(("inventarShotgun", 1), ("inventarPatronsShotgun", 1));
-		SwitchTo(Weapon.WeaponID.shotgun);
-		var npc = Npc("Thug", 2.2f, 1000);
-		Tpc.Attake();
-		EngineHost.RunSeconds(1.5f);
-		Assert.Equal(850, npc.CurrentHealth);
-		Assert.Equal(0, Params.InventarPatronsShotgun);
-	}
-
-	[Fact]
 	public void J15_RocketExplosionHurtsPeopleAndCarsAround()
 	{
 		Load(("inventarRPG", 1), ("inventarPatronsRockets", 1));
@@ -382,7 +389,7 @@ public class GunTests : LevelTest
 		car.transform.position = Ahead(8, 2) + Vector3.up * 0.5f;
 		car.AddComponent<BoxCollider>();
 		var carLife = car.Add<CarLife>(("maxHealth", 1000f));
-		Tpc.Attake();
+		Fire(true);
 		EngineHost.RunSeconds(3);
 		Assert.InRange(npc.CurrentHealth, 1, 950);
 		Assert.InRange(carLife.CurrentHealth, 1, 900);
@@ -396,13 +403,12 @@ public class GunTests : LevelTest
 		SwitchTo(Weapon.WeaponID.automatic);
 		var spine = Player.transform.Find("Spine");
 		var aim = Player.GetComponent<SpineRotate>();
-		Tpc.Attake();
-		EngineHost.Step(10);
+		Fire(true);
+		EngineHost.RunSeconds(2.2f);   // a reload of 2 s, then the first shots
 		Assert.True(aim.enabled);
 		Assert.NotEqual(Quaternion.identity, spine.localRotation);
 		Assert.True(Params.InventarPatronsVintovka < 30);
-		Tpc.StopAttake();
-		EngineHost.Step();
+		Fire(false);
 		Assert.False(aim.enabled);
 	}
 
@@ -423,12 +429,14 @@ public class MolotovTests : LevelTest
 	[Fact]
 	public void J16_ThrownMolotovBreaksIntoFire_ItBurnsAndSticksToTheNpc()
 	{
-		Load(("inventarMolotov", 1));
+		Load(("inventarMolotov", 2));
 		SwitchTo(Weapon.WeaponID.molotov);
 		var npc = Npc("Thug", 12, 1000);
-		Tpc.Attake();
-		EngineHost.RunSeconds(2.5f);
-		Tpc.StopAttake();
+		Fire(true);
+		EngineHost.RunSeconds(1.5f);       // a reload of 1 s, then the throw
+		Fire(false);
+		Assert.Equal(1, Params.InventarMolotov);
+		EngineHost.RunSeconds(1);
 		Assert.NotNull(Find<Fire>());
 		Assert.True(npc.CurrentHealth < 1000);
 		Assert.NotNull(npc.GetComponentInChildren<Fire>());

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Quest.Racing;
 using UnityEngine.UI;
-using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
 public class CityJobsTests : GameTest
@@ -66,15 +65,6 @@ public class CityJobsTests : GameTest
 		return done();
 	}
 
-	/// <summary>The joystick's vertical axis, as the on-screen control feeds it.</summary>
-	protected static void Gas(float value)
-	{
-		var axis = new CrossPlatformInputManager.VirtualAxis("Vertical");
-		CrossPlatformInputManager.RegisterVirtualAxis(axis);
-		axis.Update(value);
-		if (value == 0) axis.Remove();
-	}
-
 	[Fact]
 	public void J18_EnterParkedCarDriveAndLeave()
 	{
@@ -96,9 +86,11 @@ public class CityJobsTests : GameTest
 		Assert.False(player.gameObject.activeSelf);
 		Assert.Same(CharParameters.inst.clf, inLife);
 
-		Gas(1);
+		var joy = Named("DriveJoystick");   // the driving controls' own joystick, pushed straight up
+		EngineHost.PointerDown(joy, new Vector2(200, 200));
+		EngineHost.Drag(joy, new Vector2(200, 300));
 		EngineHost.RunSeconds(3);
-		Gas(0);
+		EngineHost.PointerUp(joy, new Vector2(200, 300));
 		Assert.True(car.position.z > 10, "the car drives forward: " + car.position);
 		Assert.True(car.GetComponent<Rigidbody>().velocity.magnitude > 10);
 

@@ -99,19 +99,30 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			}
 		}
 
-		// Starts the current weapon; FixedUpdate then drives it.
+		// Starts the current weapon; FixedUpdate then drives it. A weapon with rotateSpine turns the spine to aim while it fires.
 		public void Attake()
 		{
 			m_Animator.SetBool("KickHand", true);
 			if (currentWeapon)
+			{
 				currentWeapon.StartAttack(strangthParam);
+				AimSpine(currentWeapon.rotateSpine);
+			}
 		}
 
 		public void StopAttake()
 		{
 			m_Animator.SetBool("KickHand", false);
+			AimSpine(false);
 			if (currentWeapon)
 				currentWeapon.StopAttack();
+		}
+
+		void AimSpine(bool aim)
+		{
+			SpineRotate spine = GetComponentInChildren<SpineRotate>();
+			if (spine)
+				spine.enabled = aim;
 		}
 
 		// The HUD's weapon button: equips the next owned weapon from WeaponAsset.
@@ -139,8 +150,13 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			weapon.reloading = true;
 			yield return new WaitForSeconds(weapon.reloadingTime);
 			Inventory inventory = GetComponent<Inventory>();
-			int needed = weapon.maxWeaponAmmo - weapon.WeaponAmmo;
-			weapon.WeaponAmmo += inventory ? inventory.TakeBullets(weapon.weaponID, needed) : needed;
+			int taken = weapon.maxWeaponAmmo - weapon.WeaponAmmo;
+			if (inventory)
+			{
+				taken = inventory.TakeBullets(weapon.weaponID, taken);
+				inventory.AddBullets(weapon.weaponID, -taken);
+			}
+			weapon.WeaponAmmo += taken;
 			weapon.reloading = false;
 		}
 

@@ -1,6 +1,7 @@
 /*
  * The player's controls: the cross-platform "Horizontal" and "Vertical" axes move the
- * ThirdPersonCharacter relative to the main camera, and the "Fire1" button attacks.
+ * ThirdPersonCharacter relative to its own facing (the camera follows that facing, so a straight
+ * push keeps the heading), the main camera gives the aim, and the "Fire1" button attacks.
  */
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
@@ -21,11 +22,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		{
 			float h = CrossPlatformInputManager.GetAxis("Horizontal");
 			float v = CrossPlatformInputManager.GetAxis("Vertical");
-			Vector3 move = v * Vector3.forward + h * Vector3.right;
+			Vector3 move = v * transform.forward + h * transform.right;
 			if (Camera.main != null)
 			{
 				Transform cam = Camera.main.transform;
-				move = v * Vector3.Scale(cam.forward, new Vector3(1, 0, 1)).normalized + h * cam.right;
 				m_Character.AimTargetPos = cam.position + cam.forward * 100f;
 			}
 			m_Character.Move(move, false, false);
