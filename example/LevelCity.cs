@@ -56,7 +56,7 @@ public static partial class Scenes
 		var taxiMark = Mark("TaxiMark");
 		for (int i = 0; i < 8; i++) Mark("Mark" + i);
 
-		// Prefabs the scene refers to, under an inactive holder: only their copies live.
+		// Prefabs the scene refers to, under an inactive holder kept out of the scene (as assets are): only their copies live.
 		var prefabs = Build.Go("Prefabs").transform;
 		var drivable = new[] { Car("Sedan", prefabs, 0, 0, 0, false).transform, Car("Van", prefabs, 0, 0, 0, false).transform };
 		var parked = new[] { ParkedCar("ParkedSedan", prefabs, 0, 0, 0).transform, ParkedCar("ParkedVan", prefabs, 0, 0, 0).transform };
@@ -230,5 +230,6 @@ public static partial class Scenes
 		problem.gameObject.SetActive(false);
 
 		prefabs.gameObject.SetActive(false);
+		Object.DontDestroyOnLoad(prefabs);
 	}
 }

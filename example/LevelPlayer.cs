@@ -44,6 +44,9 @@ public static partial class Scenes
 		var user = Build.Ui("UserPanel", hud.transform).transform;
 		hud.Add<UIManager>(("mainPanel", user), ("bannerPanel", Build.Ui("Banner", hud.transform).transform));
 		var end = Build.Image("EndPanel", hud.transform).gameObject;
+		var stars = Build.Ui("Stars", end.transform);
+		stars.Add<Stars>(("stars", new[] { Build.Image("Star1", stars.transform), Build.Image("Star2", stars.transform), Build.Image("Star3", stars.transform) }),
+			("fill", new Sprite { name = "StarFill" }), ("empty", new Sprite { name = "StarEmpty" }));
 		hud.Add<GameMenu>(("userPanel", user.gameObject), ("endPanel", end), ("goldText", Build.Text("Gold", end.transform)),
 			("xpText", Build.Text("Xp", end.transform)), ("replayButton", Build.Button("ReplayButton", end.transform)));
 

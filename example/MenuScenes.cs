@@ -37,7 +37,7 @@ public static partial class Scenes
 		Build.Text("Text", loading.transform, "Loading...");
 
 		// Main panel.
-		MenuBtn("PlayButton", main, menu.PlayButton).gameObject.Add<XLocalizeMod>(("Key", "Play"));
+		Build.Text("Label", MenuBtn("PlayButton", main, menu.PlayButton).transform).gameObject.Add<XLocalizeMod>(("Key", "Play"));
 		MenuBtn("SettingsButton", main, menu.SettingsButton);
 		MenuBtn("AchievementsButton", main, menu.AchievementsButton);
 		MenuBtn("LeaderboardButton", main, menu.LeaderboardButton_OnClick);

@@ -1,6 +1,7 @@
 /*
  * The profile window: ShowProfileWindow fills in the player's level, experience and gold from
- * AchievementsManager and opens it; its close button hides it again.
+ * AchievementsManager and shows it in front through UIManager; its close button, or Escape while
+ * it is on top, hides it again.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,10 +16,13 @@ public class AchievementsUI : MonoBehaviour
 	public Text goldText;
 	public Button closeButton;
 
+	private Canvas canvas;
+
 	void Awake()
 	{
 		Instance = this;
-		closeButton.onClick.AddListener(() => profileWindow.SetActive(false));
+		canvas = GetComponent<Canvas>();
+		closeButton.onClick.AddListener(Close);
 	}
 
 	public void ShowProfileWindow()
@@ -26,6 +30,21 @@ public class AchievementsUI : MonoBehaviour
 		levelText.text = AchievementsManager.CurrentLvl.ToString();
 		xpText.text = AchievementsManager.CurrentXP.ToString();
 		goldText.text = AchievementsManager.CurrentGold.ToString();
+		UIManager.SetToFront(canvas);
 		profileWindow.SetActive(true);
+	}
+
+	void Close()
+	{
+		profileWindow.SetActive(false);
+		UIManager.Remove(canvas);
+	}
+
+	void Update()
+	{
+		if (profileWindow.activeSelf && UIManager.isTopWindow(canvas) && Input.GetKeyDown(KeyCode.Escape))
+		{
+			Close();
+		}
 	}
 }

@@ -350,6 +350,7 @@ public class CityJobsTests : GameTest
 		Assert.Same(GameMenu.Instance.userPanel.transform, comix.transform.parent);
 		EngineHost.Step();
 		Assert.Equal(0, Time.timeScale);
+		Assert.StartsWith("The gang is beaten", comix.comixText.text);
 		Tap();
 		Tap();
 		Assert.True(comix == null);
@@ -477,7 +478,9 @@ public class CityJobsTests : GameTest
 		life.TakeDamage(30);
 		Put(life.transform, 15, -15);
 		EngineHost.Step(2);
-		EngineHost.Click(Find<DialogWindow>().acceptButton.gameObject);
+		var offer = Find<DialogWindow>();
+		Assert.StartsWith("Watch a video for a free hot dog", offer.messageText.text);
+		EngineHost.Click(offer.acceptButton.gameObject);
 		Assert.Equal(life.MaxHealth, life.CurrentHealth);
 		Done(quest, 7);
 		Assert.Equal(50, AchievementsManager.CurrentGold);

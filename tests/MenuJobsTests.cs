@@ -138,6 +138,7 @@ public class MenuJobsTests : GameTest
 		Assert.True(Ui("Content/SettingsPanel").activeSelf);
 		Key(KeyCode.Escape);
 		Assert.Equal(MainMenu.State.Menu, State);
+		Assert.Equal("Play", Ui("Content/MainPanel/PlayButton/Label").GetComponent<Text>().text);
 		Press("Content/MainPanel/PlayButton");
 		Assert.True(Ui("Content/LevelsPanel").activeSelf);
 		Press("Content/LevelsPanel/BackButton");
@@ -156,6 +157,9 @@ public class MenuJobsTests : GameTest
 		Press("Content/MainPanel/AchievementsButton");
 		Assert.True(GameObject.Find("AchievementsCanvas/ProfileWindow") != null);
 		Assert.Equal(AchievementsManager.CurrentGold.ToString(), GameObject.Find("AchievementsCanvas/ProfileWindow/Gold").GetComponent<Text>().text);
+		Key(KeyCode.Escape); // closes the profile window on top, not the menu
+		Assert.Null(GameObject.Find("AchievementsCanvas/ProfileWindow"));
+		Assert.Equal(MainMenu.State.Menu, State);
 
 		int shop = ShopUI.shown, board = MultiplayerPanel.leaderboardShown;
 		Press("Content/MainPanel/ShopButton");
@@ -205,8 +209,6 @@ public class MenuJobsTests : GameTest
 		Assert.True(Ui("Content/MainPanel").activeSelf);
 	}
 
-	static Sprite Art(string name) => new Sprite { name = name };
-
 	[Fact]
 	public void J04_LevelGridLocksShowsStarsAndLoadsUnlockedLevel()
 	{
@@ -246,14 +248,13 @@ public class MenuJobsTests : GameTest
 		Press("Content/MainPanel/PlayButton");
 		Press("Content/LevelsPanel/Grid/level2");
 		EngineHost.Step(6);
-		var end = GameMenu.Instance.endPanel.transform;
-		var stars = Build.Ui("Stars", end).Add<Stars>(("fill", Art("fill")), ("empty", Art("empty")),
-			("stars", new[] { Build.Image("S1", end), Build.Image("S2", end), Build.Image("S3", end) }));
-		GameMenu.Instance.OnEnd(true, 10, 5, 2);
+		Assert.False(PlayerPrefs.HasKey("levelProgress2"));
+		Named("Player").GetComponent<CharLife>().TakeDamage(1000); // the level ends with the player's death
 		EngineHost.Step();
-		Assert.Equal("fill,fill,empty", string.Join(",", stars.stars.Select(s => s.sprite.name)));
-		Assert.Equal(2, LevelsInfo.GetProgress(2));
-		Assert.Equal(0, LevelsInfo.GetProgress(1));
+		Assert.Equal("StarEmpty,StarEmpty,StarEmpty", string.Join(",", Find<Stars>().stars.Select(s => s.sprite.name)));
+		Assert.True(PlayerPrefs.HasKey("levelProgress2"));
+		Assert.Equal(0, LevelsInfo.GetProgress(2));
+		Assert.False(PlayerPrefs.HasKey("levelProgress1"));
 	}
 
 	[Fact]

@@ -330,6 +330,9 @@ public class ToolsTests : ScreensTest
 		Assert.Equal(Color.white, overflowing.color);
 		Assert.Equal(Color.white, onDark.color);
 		Assert.Equal(Color.blue, always.color);
+
+		EngineHost.LoadScene("Level1");   // its prefabs are kept out of the scene, so Repaint walks only what the scene holds
+		Menu(Build.Go("Repainter").AddComponent<TextRepainter>(), "Repaint");
 	}
 
 	[Fact]
@@ -458,7 +461,7 @@ public class HintsTests : ScreensTest
 		tpc.staminaParam = tpc.staminaMaxParam * 0.2f;
 		EngineHost.Step(2);
 		Assert.True(Hint("HintHealth").enabled && panel.enabled);
-		Assert.Equal(XLocalization.Get("idHintHealth"), Hint("HintHealth").text);
+		Assert.StartsWith("Your health is low", Hint("HintHealth").text);
 		Assert.False(Hint("HintStamina").enabled);
 		// The panel blinks with the health bar.
 		var alphas = Enumerable.Range(0, 50).Select(_ => { EngineHost.Step(); return panel.color.a; }).ToArray();

@@ -267,7 +267,8 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex => m_Info?.index ?? -1;
 		public bool isLoaded => m_Info != null;
 		public bool IsValid() => m_Info != null;
-		public GameObject[] GetRootGameObjects() => GameObject.s_Scene.Where(g => g.transform.parent == null).ToArray();
+		// Objects kept with DontDestroyOnLoad are in a scene of their own, as in Unity, not among the loaded scene's roots.
+		public GameObject[] GetRootGameObjects() => GameObject.s_Scene.Where(g => g.transform.parent == null && !g.m_DontDestroy).ToArray();
 	}
 
 	public static partial class SceneManager
