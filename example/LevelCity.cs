@@ -6,6 +6,8 @@ using Quest.Racing;
 
 public static partial class Scenes
 {
+	static GameObject s_Prefabs;
+
 	static void LevelCity()
 	{
 		GameObject Place(GameObject go, float x, float z, float yaw = 0)
@@ -57,7 +59,9 @@ public static partial class Scenes
 		for (int i = 0; i < 8; i++) Mark("Mark" + i);
 
 		// Prefabs the scene refers to, under an inactive holder kept out of the scene (as assets are): only their copies live.
-		var prefabs = Build.Go("Prefabs").transform;
+		// Each load builds them anew for its own scene; the last load's holder goes.
+		if (s_Prefabs) Object.Destroy(s_Prefabs);
+		var prefabs = (s_Prefabs = Build.Go("Prefabs")).transform;
 		var drivable = new[] { Car("Sedan", prefabs, 0, 0, 0, false).transform, Car("Van", prefabs, 0, 0, 0, false).transform };
 		var parked = new[] { ParkedCar("ParkedSedan", prefabs, 0, 0, 0).transform, ParkedCar("ParkedVan", prefabs, 0, 0, 0).transform };
 		var trafficCar = Car("TrafficCar", prefabs, 0, 0, 0, true).transform;
