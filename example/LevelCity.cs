@@ -222,7 +222,7 @@ public static partial class Scenes
 		var problem = Build.Ui("RatingProblem", jobUi);
 		var jobs = Build.Go("JobsGenerator").Add<JobsGenerator>(("messageDestrEnems", message.transform), ("messageRatingProblem", problem.transform),
 			("progress", Build.Image("JobProgress", jobUi)), ("ratingText", Build.Text("Rating", jobUi)), ("imageRat", Build.Image("RatingIcon", jobUi)),
-			("prefs", new[] { Npc("Gangster"), Car("JobCar", prefabs, 0, 0, 0, true).transform }));
+			("prefs", new[] { Npc("JobGangster"), Car("JobCar", prefabs, 0, 0, 0, true).AddComponent<CompleteJobByDeathOrStop>().transform }));
 		foreach (var (x, z) in new[] { (50, -50), (-50, -50), (60, 0) }) Place(Build.Go("JobPoint", jobs.transform), x, z);
 		Build.Button("PromoLook", jobUi).onClick.AddListener(jobs.PromoLook);
 		Build.Button("ClearProgress", jobUi).onClick.AddListener(jobs.ClearPlayerPrefs);

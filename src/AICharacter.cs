@@ -463,8 +463,8 @@ public class AICharacter : MonoBehaviour
 	public void Escape(Transform target)
 	{
 		followPoint = Vector3.zero;
-		attackTarget = target;
 		ChangeState(AICharacterState.Escape);
+		attackTarget = target;
 	}
 	#endregion
 	private void ChangeState(AICharacterState state)

@@ -1,7 +1,8 @@
 /*
  * Application-wide settings, always available through Instance (one is made and kept across
- * scenes when none exists): the pause flag that drives Time.timeScale, the saved sound and music
- * volumes, the links, and proVersion, which is always false.
+ * scenes when none exists, and schedules a push reminder for a day later): the pause flag that
+ * drives Time.timeScale, the saved sound and music volumes, the links, and proVersion, which is
+ * always false.
  */
 using UnityEngine;
 
@@ -25,6 +26,7 @@ public class AppInfo : MonoBehaviour
 			{
 				instance = new GameObject("AppInfo").AddComponent<AppInfo>();
 				DontDestroyOnLoad(instance.gameObject);
+				new PushNotification(new[] { XLocalization.Get("idPushComeBack"), XLocalization.Get("idPushNewJobs") }, 86400);
 			}
 			return instance;
 		}

@@ -43,6 +43,7 @@ public class CasinoQuest : MonoBehaviour
     if (sessionCount >= wonCount)
     {
       Debug.Log(sessionCount);
+      enabled = false;
       baseQuest.Completed(true);
     }
   }

@@ -1,7 +1,8 @@
 /*
  * The in-game menu on the HUD. OnEnd shows the end panel with the gold and experience earned and
- * keeps the level's progress; a failure counts a death. The replay button hides the panel and
- * raises OnReplaySuccess. Each quest offer from GTAQuestSystem is shown through GTADialogWindow.
+ * keeps the level's progress, pausing the game like the other panels; a failure counts a death. The
+ * replay button hides the panel, resumes the game and raises OnReplaySuccess.
+ * Each quest offer from GTAQuestSystem is shown through GTADialogWindow.
  */
 using System;
 using UnityEngine;
@@ -47,11 +48,13 @@ public class GameMenu : MonoBehaviour
 			DeadController.AddDead();
 		}
 		endPanel.SetActive(true);
+		AppInfo.Instance.Pause = true;
 	}
 
 	void Replay()
 	{
 		endPanel.SetActive(false);
+		AppInfo.Instance.Pause = false;
 		if (OnReplaySuccess != null)
 		{
 			OnReplaySuccess();

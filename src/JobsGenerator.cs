@@ -128,7 +128,7 @@ public class JobsGenerator : MonoBehaviour
     void PromoLookCompleted()
     {
         if (rating < 0)
-            rating /= 2;
+            SetRating(rating / 2);
         messageRatingProblem.gameObject.SetActive(false);
         Time.timeScale = 1.0f;
     }

@@ -217,9 +217,12 @@ public class HealthTests : LevelTest
 		Assert.Equal(0.7f, Fill("Fill"), 3);
 		Life.TakeDamage(80);
 		Assert.NotNull(Named("EndPanel"));
+		ThrowBody(1500, 10);               // a hit after death: the end panel pauses the game, the death counts once
+		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(1, DeadController.GetCountDead());
 		Click("ReplayButton");
 		Assert.Null(Named("EndPanel"));
+		Assert.False(AppInfo.Instance.Pause);
 		Assert.Equal(100, Life.CurrentHealth);
 	}
 
@@ -260,14 +263,19 @@ public class HealthTests : LevelTest
 	public void J12_ABodyRunningIntoThePlayerHurtsBySpeedTimesMass(float mass, float speed, float health)
 	{
 		Load();
-		var car = Build.Go("Car");
-		car.transform.position = Ahead(3) + Vector3.up * 0.5f;
-		car.AddComponent<BoxCollider>();
-		car.Add<Rigidbody>(("mass", mass), ("useGravity", false)).velocity = new Vector3(0, 0, -speed);
+		ThrowBody(mass, speed);
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(health, Life.CurrentHealth, 3);
 		Tpc.Move(Vector3.forward, false, false);
 		Assert.Equal(health == 100, Player.GetComponent<Rigidbody>().velocity.z > 1);
+	}
+
+	static void ThrowBody(float mass, float speed)
+	{
+		var car = Build.Go("Car");
+		car.transform.position = Ahead(3) + Vector3.up * 0.5f;
+		car.AddComponent<BoxCollider>();
+		car.Add<Rigidbody>(("mass", mass), ("useGravity", false)).velocity = new Vector3(0, 0, -speed);
 	}
 }
 

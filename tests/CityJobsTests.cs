@@ -267,8 +267,11 @@ public class CityJobsTests : GameTest
 		EngineHost.Step(1);
 		victim.TakeDamage(15, car.gameObject, 1);
 		Assert.Equal(AICharacterState.Escape, bystander.CurrentState);
+		var from = bystander.transform.position;
+		var carAt = car.position;
 		EngineHost.RunSeconds(3);
-		Assert.True((bystander.transform.position - car.transform.position).magnitude > 8);
+		var to = bystander.transform.position;
+		Assert.True(Vector3.Distance(to, from) > 8 && Vector3.Distance(to, carAt) > Vector3.Distance(from, carAt), "the bystander runs away");
 	}
 
 	[Fact]
@@ -691,20 +694,35 @@ public class CityJobsTests : GameTest
 	[Fact]
 	public void J25_HeroJobOfferedAndCompleted()
 	{
-		Level();
+		var player = Level();
 		var jobs = Find<JobsGenerator>();
 		var message = jobs.messageDestrEnems.GetComponent<Text>();
-		Assert.True(message.gameObject.activeSelf);
-		var job = message.text == "Stop The Car!" ? Roots("JobCar")[0] : Roots("Gangster")[0];
-		Assert.Contains(message.text, new[] { "Destroy Enemie", "Stop The Car!" });
 		EngineHost.RunSeconds(10);
 		Assert.Equal(0.95f, jobs.progress.fillAmount, 2);
-		jobs.Complete();
-		Assert.False(message.gameObject.activeSelf);
-		Assert.Equal("1", jobs.ratingText.text);
+		Assert.True(Until(() => Find<GTADialogWindow>() != null, 10));   // the quest offer pauses the game: declined
+		EngineHost.Click(Find<GTADialogWindow>().discardButton.gameObject);
+		var done = new System.Collections.Generic.List<string>();
+		while (done.Distinct().Count() < 2)   // a gangster killed and a car stopped, each as the job comes
+		{
+			Assert.True(Until(() => message.gameObject.activeSelf, 60), "a job is offered");
+			EngineHost.Step();
+			var job = UnityEngine.Object.FindObjectsOfType<CompleteJobByDeathOrStop>().Single(j => j.enabled).transform;
+			Assert.Contains(job.name, new[] { "JobGangster(Clone)", "JobCar(Clone)" });
+			if (message.text == "Destroy Enemie") job.GetComponent<CharLife>().TakeDamage(1000, player.gameObject);
+			else
+			{
+				var block = Named("ParkedCar").transform;
+				block.position = job.position + job.forward * 6;
+				block.rotation = job.rotation;
+				Put(player, job.position.x + 5, job.position.z);
+			}
+			Assert.True(Until(() => !message.gameObject.activeSelf, 3), message.text + " is done");
+			done.Add(message.text);
+			Assert.Equal(done.Count.ToString(), jobs.ratingText.text);
+			jobs.Set("timer", 50f);   // the 50 s between jobs are over
+		}
 		Assert.Equal(new Color(0, 1, 0, 1), jobs.ratingText.color);
-		Assert.Equal(1, PlayerPrefs.GetInt("SuperManRating"));
-		Assert.True(job != null, "the job's object stays in the street");
+		Assert.Equal(done.Count, PlayerPrefs.GetInt("SuperManRating"));
 	}
 
 	[Fact]
@@ -719,12 +737,10 @@ public class CityJobsTests : GameTest
 		EngineHost.Step(2);
 		Assert.Equal("-3", jobs.ratingText.text);
 		Assert.False(jobs.messageDestrEnems.gameObject.activeSelf);
-		Assert.Empty(Roots("JobCar").Concat(Roots("Gangster")));
+		Assert.Empty(Roots("JobCar").Concat(Roots("JobGangster")));
 		Press("PromoLook");
-		Assert.Equal(-1, JobsGenerator.rating);
-		jobs.Complete();
-		Assert.Equal("0", jobs.ratingText.text);
-		Assert.Equal(0, PlayerPrefs.GetInt("SuperManRating"));
+		Assert.Equal("-1", jobs.ratingText.text);
+		Assert.Equal(-1, PlayerPrefs.GetInt("SuperManRating"));
 	}
 
 	[Fact]
@@ -821,9 +837,9 @@ public class CityJobsTests : GameTest
 		GTAQuestSystem.OnQuestCompleted += count;
 		try
 		{
-			Casino();
-			foreach (var e in UnityEngine.Object.FindObjectsOfType<BarrelElement>()) e.name = "7";
-			Press("PlayButton");
+			var row = Casino();
+			for (int b = 0; b < 5; b++) foreach (Transform e in row[b].parent) e.name = "11223"[b].ToString();
+			Press("PlayButton");   // two pairs: two wins in one spin complete the quest once
 			Done(quest, 8, 8);
 			Press("CloseButton");
 			EngineHost.Step();

@@ -231,7 +231,8 @@ public class RagdollPlayTests : ScreensTest
 			ground = Build.Go("Ground");
 			ground.Add<BoxCollider>(("center", new Vector3(0, -0.5f, 0)), ("size", new Vector3(50, 1, 50)));
 			var flyer = Build.Go("Flyer", null, typeof(UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter));
-			flyer.transform.position = new Vector3(0, 10, 30);
+			flyer.transform.position = new Vector3(0, 5, 20);
+			flyer.Add<CapsuleCollider>(("center", new Vector3(0, 0.9f, 0)), ("height", 1.8f));
 			flyer.Add<Rigidbody>(("useGravity", false), ("velocity", new Vector3(5, 0, 0)));
 			animator = flyer.GetComponent<Animator>();
 			hips = Build.Go("Hips", flyer.transform, typeof(TurnHipsInFlyMode)).transform;
@@ -242,13 +243,16 @@ public class RagdollPlayTests : ScreensTest
 				Build.Go(foot, dz, typeof(FootPlacementData)).transform.localPosition = new Vector3(x, 0, 0);
 			dz.position = new Vector3(0, -0.05f, 0);   // sunk a little into the ground
 		});
-		animator.SetBool("FlyMode", true);
+		animator.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);   // knocked down in the air, as when thrown from a car
 		EngineHost.RunSeconds(1);
 		// In flight the hips lie face down along the flight, rolled over.
+		Assert.True(animator.GetBool("FlyMode"));
 		Assert.True(hips.forward.y < -0.9f);
 		Assert.True((hips.right - new Vector3(0, 0, -1)).magnitude < 0.05f);
-		animator.SetBool("FlyMode", false);
-		EngineHost.Step();
+		animator.GetComponent<Rigidbody>().useGravity = true;   // it falls and lands, still knocked down
+		EngineHost.RunSeconds(1.2f);
+		Assert.True(animator.GetBool("OnGround"));
+		Assert.False(animator.GetBool("FlyMode"));
 		Assert.Equal(Quaternion.identity, hips.rotation);
 
 		// Both feet below the ground lift the body slowly until they stand on it; no ground under them, it falls.
@@ -276,6 +280,12 @@ public class PushNotificationTests : ScreensTest
 		EngineHost.RunSeconds(2);
 		Assert.True(push.getSend());
 		Assert.Contains(push.currentMessage(), new[] { "Come back", "A gift waits" });
+
+		EngineHost.LoadScene("Menu");   // the game starts: AppInfo is made and schedules a localized reminder for a day later
+		EngineHost.Step(2);
+		var java = PushNotificationsJava.instance();
+		Assert.Contains((string)java.Get("message"), new[] { "The city is waiting for you! Come back and play.", "New jobs are waiting for you in the city." });
+		Assert.Equal(86400, (float)java.Get("sendTime") - Time.realtimeSinceStartup, 0);
 	}
 }
 

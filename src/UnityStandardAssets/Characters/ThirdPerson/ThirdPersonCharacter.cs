@@ -56,6 +56,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				currentWeapon.ManualUpdate(Time.fixedDeltaTime);
 			if (!m_IsStandable && Time.time >= m_StandUpTime && (!m_Life || m_Life.CurrentHealth > 0))
 				SetIsStandable(true);
+			// A short ground check under the feet; knocked down and off the ground, the body flies.
+			bool onGround = Physics.Raycast(transform.position + Vector3.up * 0.1f, Vector3.down, 0.3f);
+			m_Animator.SetBool("OnGround", onGround);
+			m_Animator.SetBool("FlyMode", !m_IsStandable && !onGround);
 		}
 
 		public void Move(Vector3 move, bool crouch, bool jump)
