@@ -100,7 +100,7 @@ public class AIPresidentController : MonoBehaviour
 				
 				SetAttackForDefenders();
 				
-				target_pos = GetWayPoint(-mainHero.transform.position + transform.position, new_target_dist);
+				target_pos = GetWayPoint((-mainHero.transform.position + transform.position).normalized, new_target_dist);
 				int i = 0;
 				while(target_pos == Vector3.zero && i<10)
 				{

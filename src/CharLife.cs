@@ -158,11 +158,14 @@ public class CharLife : DestroyableObject, IFire
 		if (isPlayer)
 		{
 			GameMenu.Instance.OnEnd(success: false, 0, 0, -1);
-			// Once the player replays, health is restored through this subscription.
-			GameMenu.Instance.OnReplaySuccess += delegate
+			// Once the player replays, health is restored through this subscription, which then removes itself.
+			Action restore = null;
+			restore = delegate
 			{
+				GameMenu.Instance.OnReplaySuccess -= restore;
 				RestoreHealth();
 			};
+			GameMenu.Instance.OnReplaySuccess += restore;
 		}
 		else if((bool)money)
 		{

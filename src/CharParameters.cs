@@ -359,6 +359,7 @@ public class CharParameters : MonoBehaviour
         if (tpc)
         {
             tpc.staminaParam = max_stamina;
+            tpc.staminaMaxParam = max_stamina;
             tpc.strangthParam = max_strangth;
             tpc.m_AnimSpeedMultiplier = max_speed;
         }
@@ -371,6 +372,11 @@ public class CharParameters : MonoBehaviour
 
         AchievementsManager.OnLevelUp += AchievementsManager_OnLevelUp; //вешаем событие на повышение уровня
         InvokeRepeating("SaveParams", 10, 1); // автосохранялка
+    }
+
+    void OnDestroy()
+    {
+        AchievementsManager.OnLevelUp -= AchievementsManager_OnLevelUp;
     }
 
     void Update()
@@ -397,7 +403,7 @@ public class CharParameters : MonoBehaviour
     private void AchievementsManager_OnLevelUp(int level)
     {
         AddExp(0);
-        expirencePoints += 5;// Количество очков, выдаваемых за уровень
+        ExpirencePoints += 5;// Количество очков, выдаваемых за уровень
         SaveParams();
     }
 

@@ -36,7 +36,7 @@ public class Fire : MonoBehaviour
             other.gameObject.GetComponent<IFire>().DealFireDamage(damage);
 
             //Прилипание огня 
-            if (other.gameObject.GetComponent<IFire>().FireResistance == 0f &&
+            if (other.gameObject.GetComponent<IFire>().FireResistance <= 0f &&
                 other.transform.GetComponentsInChildren<Fire>().Length == 0)
             {
                 GameObject fire = Instantiate(gameObject, Vector3.zero, new Quaternion(0, 0, 0, 0));

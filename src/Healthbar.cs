@@ -27,10 +27,6 @@ public class Healthbar : MonoBehaviour
 
 	void Start()
 	{
-		if (dObj != null)
-		{
-			dObj.OnHealthChanged += UpdateHealthBar;
-		}
 		foreach(Image i in healthImages)
 		{
 			i.color = new Color(i.color.r, i.color.g, i.color.b, 0);

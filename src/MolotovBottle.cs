@@ -18,7 +18,7 @@ public class MolotovBottle : MonoBehaviour
     private void OnCollisionEnter(Collision other)
     {
         Instantiate(firePrefab, transform.position, new Quaternion());
-        audioSource.Play();
+        AudioSource.PlayClipAtPoint(audioSource.clip, transform.position, audioSource.volume);
         Destroy(gameObject);
     }
 }

@@ -8,10 +8,16 @@ using UnityEngine.UI;
 public class ParamsEditHealth : MonoBehaviour
 {
 	public int count = 1;
+	float health_zapas;
 
 	void Start ()
 	{
 		this.GetComponent<Button>().onClick.AddListener(Click);
+	}
+
+	void OnEnable ()
+	{
+		health_zapas = CharParameters.inst.Max_health;
 	}
 
 	void SetVol ()
@@ -32,7 +38,7 @@ public class ParamsEditHealth : MonoBehaviour
 		if (count == -1) {
 			MediatorUnityAnalytics.CustomEvent("char_panel_health_minus");
 			int _n = TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints;
-			if (_n > 0) {
+			if (_n > 0 && CharParameters.inst.Max_health - health_zapas > 0.05f) {
 				SetVol ();
 			}
 		}

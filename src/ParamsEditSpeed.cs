@@ -8,10 +8,16 @@ using UnityEngine.UI;
 public class ParamsEditSpeed : MonoBehaviour
 {
 	public int count = 1;
+	float speed_zapas;
 
 	void Start ()
 	{
 		this.GetComponent<Button>().onClick.AddListener(Click);
+	}
+
+	void OnEnable ()
+	{
+		speed_zapas = CharParameters.inst.Max_speed;
 	}
 
 	void SetVol ()
@@ -31,10 +37,11 @@ public class ParamsEditSpeed : MonoBehaviour
 
 		if (count == -1) {
 			MediatorUnityAnalytics.CustomEvent("char_panel_speed_minus");
-			// A refund is allowed only while points are below TextCurExpPoints.exp_zapas, so
-			// taking a point back can never raise them past it.
+			// A refund is allowed only while points are below TextCurExpPoints.exp_zapas and speed
+			// is above its value when the panel opened, so taking a point back can never raise
+			// them past it nor take a point spent on another stat.
 			int _n = TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints;
-			if (_n > 0) {
+			if (_n > 0 && CharParameters.inst.Max_speed - speed_zapas > 0.05f) {
 				SetVol ();
 			}
 		}

@@ -8,10 +8,16 @@ using UnityEngine.UI;
 public class ParamsEditStamina : MonoBehaviour
 {
 	public int count = 1;
+	float stamina_zapas;
 
 	void Start ()
 	{
 		this.GetComponent<Button>().onClick.AddListener(Click);
+	}
+
+	void OnEnable ()
+	{
+		stamina_zapas = CharParameters.inst.Max_stamina;
 	}
 
 	void SetVol ()
@@ -34,7 +40,7 @@ public class ParamsEditStamina : MonoBehaviour
 		if (count == -1) {
 			MediatorUnityAnalytics.CustomEvent("char_panel_stamina_minus");
 			int _n = TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints;
-			if (_n > 0) {
+			if (_n > 0 && CharParameters.inst.Max_stamina - stamina_zapas > 0.05f) {
 				SetVol ();
 			}
 		}

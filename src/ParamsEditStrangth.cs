@@ -1,6 +1,7 @@
 /*
  * Spends and refunds experience points on maximum strength in steps of 0.1, one point per step;
- * buying needs a positive balance, and refunding needs points below TextCurExpPoints.exp_zapas.
+ * buying needs a positive balance, and refunding needs points below TextCurExpPoints.exp_zapas
+ * and strength above its value when the panel opened.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,10 +9,16 @@ using UnityEngine.UI;
 public class ParamsEditStrangth : MonoBehaviour
 {
 	public int count = 1;
+	float strength_zapas;
 
 	void Start ()
 	{
 		this.GetComponent<Button>().onClick.AddListener(Click);
+	}
+
+	void OnEnable ()
+	{
+		strength_zapas = CharParameters.inst.Max_strangth;
 	}
 
 	void SetVol ()
@@ -32,7 +39,7 @@ public class ParamsEditStrangth : MonoBehaviour
 		if (count == -1) {
 			MediatorUnityAnalytics.CustomEvent("char_panel_strength_minus");
 			int _n = TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints;
-			if (_n > 0) {
+			if (_n > 0 && CharParameters.inst.Max_strangth - strength_zapas > 0.05f) {
 				SetVol ();
 			}
 		}

@@ -36,7 +36,7 @@ public class RangedWeapon : Weapon
 			OnStaminaConsumingMethod();
 			if (weaponAmmo == 0)
 				return;
-			weaponAmmo-=bulletsConsumedPerShot;
+			weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 			
             audioSource.volume = MSound.volume;
 			audioSource.Stop();

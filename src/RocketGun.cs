@@ -13,7 +13,7 @@ public class RocketGun : RangedWeapon
             return;
         }
 
-        weaponAmmo -= bulletsConsumedPerShot;
+        weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
         audioSource.Stop();
         audioSource.Play();
         fire.gameObject.SetActive(true);

@@ -32,15 +32,15 @@ public class ThirdPersonalAimController
 			_curSpineAngleOffset += pointRelativeFireSpot.x*10;
 			_curSpineAngleOffset = Mathf.Clamp(_curSpineAngleOffset, -90, 90); 
 			
-			_boneSpine.Rotate(_transform.up, _curSpineAngleOffset);
+			_boneSpine.Rotate(_transform.up, _curSpineAngleOffset, Space.World);
 			
 			
 			_curShouldersAngleOffset -= pointRelativeFireSpot.y*10;
 			
 			_curShouldersAngleOffset = Mathf.Clamp(_curShouldersAngleOffset, -60, 60); 
 			
-			_boneLeftShoulder.Rotate(_transform.right, _curShouldersAngleOffset);
-			_boneRightShoulder.Rotate(_transform.right, _curShouldersAngleOffset);
+			_boneLeftShoulder.Rotate(_transform.right, _curShouldersAngleOffset, Space.World);
+			_boneRightShoulder.Rotate(_transform.right, _curShouldersAngleOffset, Space.World);
 		}
 	}
 	

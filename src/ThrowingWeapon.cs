@@ -26,12 +26,12 @@ public class ThrowingWeapon : Weapon
 		OnStaminaConsumingMethod();
 		if (weaponAmmo == 0)
 			return;
-		weaponAmmo-=bulletsConsumedPerShot;
+		weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 		
 			audioSource.Stop();
 			audioSource.Play();
 			Vector3 spawnPos = transform.position;
-            GameObject missile = (GameObject)Instantiate(itemPrefab, spawnPos + transform.root.forward*0.3f, new Quaternion());
+            GameObject missile = (GameObject)Instantiate(itemPrefab, spawnPos + transform.root.forward*0.3f, Quaternion.identity);
 			missile.GetComponent<Rigidbody>().velocity = (missileDirection.x*transform.root.forward + 
 			missileDirection.y*transform.root.up + missileDirection.z*transform.root.right)*missileVelocityMagnitude;
     }

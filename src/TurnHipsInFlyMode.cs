@@ -47,7 +47,7 @@ public class TurnHipsInFlyMode : MonoBehaviour
                 onGround = false;
                 if (!firstFly)
                 {
-                    currentX = transform.rotation.x;
+                    currentX = transform.eulerAngles.x;
                     firstFly = true;
                 }
                 
@@ -57,7 +57,7 @@ public class TurnHipsInFlyMode : MonoBehaviour
         }
         else
         {
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+            gameObject.transform.rotation = Quaternion.identity;
             onFly = false;
             if (!antr.GetBool("OnGround"))
                 StartCoroutine(SetGroundMode());

@@ -205,17 +205,19 @@ public class PointsTests : LevelTest
 		Assert.Equal(2, Params.ExpirencePoints);
 	}
 
-	// Each tenth above 1 comes back as a point, also after many steps (the float sums drift below the whole tenths).
+	// Each tenth above 1 comes back as a point, also after many steps (the float sums drift below the whole tenths);
+	// the minus of a stat not raised on this visit takes none of them back.
 	[Theory]
-	[InlineData("Speed")]
-	[InlineData("Strangth")]
-	[InlineData("Stamina")]
-	[InlineData("Health")]
-	public void J11_ResetRefundsEveryPointSpent(string stat)
+	[InlineData("Speed", "Strangth")]
+	[InlineData("Strangth", "Stamina")]
+	[InlineData("Stamina", "Health")]
+	[InlineData("Health", "Speed")]
+	public void J11_ResetRefundsEveryPointSpent(string stat, string other)
 	{
 		Load(("expirencePoints", 13), ("Money", 1000));
 		Click("CharacterButton");
 		Click("ParamsEdit" + stat + "Plus", 13);
+		Click("ParamsEdit" + other + "Minus");
 		Assert.Equal(0, Params.ExpirencePoints);
 		Click("ResetPoints");
 		EngineHost.Click(Find<DialogWindow>().acceptButton.gameObject);
@@ -233,6 +235,12 @@ public class HealthTests : LevelTest
 		EngineHost.Step(6);
 		Assert.Equal(0.7f, Fill("LifeIndicator"), 3);
 		Assert.Equal(0.7f, Fill("Fill"), 3);
+		var bar = Named("Healthbar");
+		var fill = Named("Fill").GetComponent<Image>();
+		bar.SetActive(false);              // a hidden bar is left as it was
+		Life.TakeDamage(10);
+		Assert.Equal(0.7f, fill.fillAmount, 3);
+		bar.SetActive(true);
 		Life.TakeDamage(80);
 		Assert.NotNull(Named("EndPanel"));
 		ThrowBody(1500, 10);               // a hit after death: the end panel pauses the game, the death counts once
@@ -375,6 +383,10 @@ public class GunTests : LevelTest
 		Assert.Equal("0/12", TextOf("PatronsText"));
 		EngineHost.RunSeconds(2);
 		Assert.Equal(850, npc.CurrentHealth);
+		Tpc.currentWeapon.bulletsConsumedPerShot = 2;   // three rounds give two shots, the last with one round
+		Params.InventarPatronsPistol = 3;
+		EngineHost.RunSeconds(4);
+		Assert.Equal(750, npc.CurrentHealth);
 	}
 
 	[Theory]
@@ -396,11 +408,12 @@ public class GunTests : LevelTest
 		var car = Build.Go("Car");
 		car.transform.position = Ahead(8, 2) + Vector3.up * 0.5f;
 		car.AddComponent<BoxCollider>();
+		Build.Go("Door", car.transform).AddComponent<BoxCollider>();   // a body is hurt once, whatever its colliders
 		var carLife = car.Add<CarLife>(("maxHealth", 1000f));
 		Fire(true);
 		EngineHost.RunSeconds(3);
 		Assert.InRange(npc.CurrentHealth, 1, 950);
-		Assert.InRange(carLife.CurrentHealth, 1, 900);
+		Assert.InRange(carLife.CurrentHealth, 800, 900);
 		Assert.Equal(0, Params.InventarPatronsRockets);
 	}
 
@@ -408,6 +421,7 @@ public class GunTests : LevelTest
 	public void J15_MachineGunFiringTurnsTheSpineToAim()
 	{
 		Load(("inventarAk47", 1), ("inventarPatronsVintovka", 30));
+		Player.transform.rotation = Quaternion.Euler(0, 90, 0);
 		SwitchTo(Weapon.WeaponID.automatic);
 		var spine = Player.transform.Find("Spine");
 		var aim = Player.GetComponent<SpineRotate>();
@@ -415,6 +429,8 @@ public class GunTests : LevelTest
 		EngineHost.RunSeconds(2.2f);   // a reload of 2 s, then the first shots
 		Assert.True(aim.enabled);
 		Assert.NotEqual(Quaternion.identity, spine.localRotation);
+		var shoulder = spine.Find("LeftShoulder").localRotation;   // turned about the character's right
+		Assert.True(Quaternion.Angle(shoulder, Quaternion.identity) > 1 && (shoulder * Vector3.right - Vector3.right).magnitude < 0.01f);
 		Assert.True(Params.InventarPatronsVintovka < 30);
 		Fire(false);
 		Assert.False(aim.enabled);
@@ -453,13 +469,15 @@ public class MolotovTests : LevelTest
 	[Theory]
 	[InlineData(false, true)]
 	[InlineData(true, false)]   // resistance absorbs the first second of fire and the fire does not catch
-	public void J16_FireBurnsAndSticksOnlyOnceResistanceIsGone(bool resistant, bool burns)
+	[InlineData(true, true, 2.5f)]   // used up (below zero), it catches
+	public void J16_FireBurnsAndSticksOnlyOnceResistanceIsGone(bool resistant, bool burns, float seconds = 0.9f)
 	{
 		Load();
 		var npc = Npc("Thug", 10);
+		npc.maxFireResistance = 49.9f;
 		if (resistant) npc.RenewFireResistance();
 		Object.Instantiate(Resources.Load<Fire>("Weapons/Fire"), npc.transform.position, Quaternion.identity);
-		EngineHost.RunSeconds(0.9f);
+		EngineHost.RunSeconds(seconds);
 		Assert.Equal(burns, npc.CurrentHealth < 100);
 		Assert.Equal(burns, npc.GetComponentInChildren<Fire>() != null);
 	}

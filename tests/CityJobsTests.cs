@@ -309,14 +309,15 @@ public class CityJobsTests : GameTest
 	public void J20_BossFleesAndSendsDefenders()
 	{
 		var player = Level();
-		Put(player, 40, -40);
-		var boss = Spawn<AIPresidentController>("Boss", 40, -30);
+		Put(player, 40, 186);               // 14 away, 300 from the edge of the ground
+		var boss = Spawn<AIPresidentController>("Boss", 40, 200);
 		EngineHost.Step(1);
 		var guards = Roots("Bodyguard").Select(t => t.GetComponent<AICharacter>()).ToArray();
 		Assert.Equal(2, guards.Length);
 		EngineHost.RunSeconds(3);
 		Assert.All(guards, g => Assert.Same(player, g.AttackTarget));
 		Assert.True(Vector3.Distance(boss.transform.position, player.position) > 12, "the boss flees");
+		Assert.InRange(boss.transform.position.x, 39.5f, 40.5f);   // straight away from the player
 	}
 
 	[Fact]
