@@ -37,7 +37,7 @@ public class CarWayPoint : MonoBehaviour
         {
             for (int wp = 0; wp < list_otm.Count; wp++)
             {
-                if (list_otm[wp] == null)return;
+                if (list_otm[wp] == null)continue;
 
                 Gizmos.color = Color.green;
 				Vector3 pos=transform.position+Vector3.up;

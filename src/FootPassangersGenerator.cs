@@ -63,11 +63,11 @@ public class FootPassangersGenerator : MonoBehaviour
             // spawned in this pass.
             int spawnCount = limit - spawnedObjects.Count;
             Camera mainCamera = Camera.main;
-            // The camera position is captured once per batch, so all attempts in a batch measure
-            // visibility from that point.
-            Vector3 cameraPosition = mainCamera.transform.position;
             for (int i = 0; i < spawnCount; i++)
             {
+                // The camera position is read for every attempt, so a long batch of retries measures
+                // visibility from where the camera is now.
+                Vector3 cameraPosition = mainCamera.transform.position;
                 Transform spawnPoint = null;    
                 if (GetSpawnPoint(mainCamera, spawnDistance, out spawnPoint, cameraPosition))
                 {

@@ -242,10 +242,9 @@ public class Generator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pre-warms the pools and then hides every created object. The loop indexes the argument array
-	/// by i and uses i as the pool key, so the array must hold at least limit entries. Because the
-	/// objects end up inactive, the next DestroyFarObjects call removes them from spawnedObjects,
-	/// while they stay in pollObjects.
+	/// Pre-warms the pools and then hides every created object: limit copies of each prefab, keyed by
+	/// its index in the argument array. Because the objects end up inactive, the next
+	/// DestroyFarObjects call removes them from spawnedObjects, while they stay in pollObjects.
 	/// </summary>
 	public void SpawnAndHideAllObjects (Transform[] prefabs)
     {
@@ -259,10 +258,10 @@ public class Generator : MonoBehaviour {
                     dataObject.functionInstanceGameObect = new DelegateInstanceGameObect(FunctionInstanceGameObect);
                     dataObject.functionResetGameObect = new DelegateResetGameObect(FunctionResetGameObect);
                     dataObject.position = Vector3.zero;
-                    dataObject.prefab = prefabs[i];
+                    dataObject.prefab = prefab;
                     dataObject.rotation = Quaternion.identity;
 
-                    Transform newObject = GetObject(i, dataObject, out isInstance);
+                    Transform newObject = GetObject(System.Array.IndexOf(prefabs, prefab), dataObject, out isInstance);
 
                     spawnedObjects.Add(newObject);
                     gameObjects.Add(newObject.gameObject);

@@ -37,6 +37,8 @@ public class HintStamina : Hint
     {
         OnShow.RemoveListener(OnHintStartShow);
         OnHide.RemoveListener(OnHintHide);
+        GTAQuestSystem.OnQuestStarted -= OnQuestStarted;
+        GTAQuestSystem.OnQuestCompleted -= OnQuestCompleted;
         base.OnDestroy();
     }
 

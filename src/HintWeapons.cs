@@ -45,9 +45,9 @@ public class HintWeapons : Hint
     private void OnNPCDied(CharLife charLife)
     {
         AIChar aiChar = charLife.GetComponent<AIChar>();
-        // Only deaths of AI characters aimed at the cached player count; stateShowing blocks
-        // repeat requests while the hint is pending or on screen.
-        if(aiChar && aiChar.target_for_attake == goPlayer.transform && !stateShowing)
+        // Only deaths of AI characters aimed at the cached player count (none before it is found);
+        // stateShowing blocks repeat requests while the hint is pending or on screen.
+        if(aiChar && goPlayer && aiChar.target_for_attake == goPlayer.transform && !stateShowing)
         {
             stateShowing = true;
             Show();
@@ -55,12 +55,16 @@ public class HintWeapons : Hint
     }
 
 
-    private void Destroy()
+    private void OnDestroy()
     {
         OnShow.RemoveListener(OnHintStartShow);
         OnHide.RemoveListener(OnHintHide);
 
-        NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
+        if (NPCEventMaster.Instance)
+            NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
+        GTAQuestSystem.OnQuestStarted -= OnQuestStarted;
+        GTAQuestSystem.OnQuestCompleted -= OnQuestCompleted;
+        base.OnDestroy();
     }
 
     private const string tagPlayer = "Player";

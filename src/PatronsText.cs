@@ -53,7 +53,7 @@ public class PatronsText : MonoBehaviour
             {
                 txt.enabled = true;
             }
-            if (_lastWeaponAmmo != chara.currentWeapon.WeaponAmmo || _lastMaxWeaponAmmo != chara.currentWeapon.maxWeaponAmmo)
+            if (chara.currentWeapon && (_lastWeaponAmmo != chara.currentWeapon.WeaponAmmo || _lastMaxWeaponAmmo != chara.currentWeapon.maxWeaponAmmo))
             {
                 _lastWeaponAmmo = chara.currentWeapon.WeaponAmmo;
                 _lastMaxWeaponAmmo = chara.currentWeapon.maxWeaponAmmo;

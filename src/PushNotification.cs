@@ -47,6 +47,8 @@ public class PushNotification
 	public bool getSend()
 	{
 		bool isSend = false;
+		if (Application.platform != RuntimePlatform.Android)
+			return isSend;
 		
 		using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
@@ -72,6 +74,8 @@ public class PushNotification
 	public string currentMessage()
 	{
 		string message = string.Empty;
+		if (Application.platform != RuntimePlatform.Android)
+			return message;
 		
 		using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{

@@ -30,8 +30,8 @@ public class QualitySettingsDropDownUI : MonoBehaviour {
 			
 
 
-		GetComponent<Dropdown>().onValueChanged.AddListener(ChangeVolue);
 		GetComponent<Dropdown>().value = GTAQualitySettingsParams.SavedQualitySetting;
+		GetComponent<Dropdown>().onValueChanged.AddListener(ChangeVolue);
 		if(GetComponent<Dropdown>().value == 0) 
 			GetComponent<Dropdown>().captionText.text = XLocalization.Get("Auto");
 

@@ -14,8 +14,8 @@ public class ShowPanelByTrigger : MonoBehaviour {
 		{
 			panel.gameObject.SetActive(true);
 			AppInfo.Instance.Pause = true;
+			MediatorUnityAnalytics.OpenGunshop(AchievementsManager.CurrentLvl, AchievementsManager.CurrentGold);
 		}
-		MediatorUnityAnalytics.OpenGunshop(AchievementsManager.CurrentLvl, AchievementsManager.CurrentGold);
 	
 	}
 	void OnTriggerExit(Collider c)

@@ -35,7 +35,7 @@ using UnityEngine;
 
 		public void PlayAtPoint (AudioClip clip, Vector3 point)
 		{
-			AudioSource.PlayClipAtPoint (clip, point);
+			AudioSource.PlayClipAtPoint (clip, point, MSound.volume);
 		}
 
 		public void PlayAtPoint (AudioClip clip, float volume, Vector3 point)

@@ -70,7 +70,7 @@ public class SoundSettings : MonoBehaviour
 
     musicOn.SetActive(MMusic.volume > 0.0f ? true : false);
     musicOff.SetActive(MMusic.volume == 0.0f ? true : false);
-    onChangeSoundVolume.Invoke(MMusic.volume);
+    onChangeMusicVolume.Invoke(MMusic.volume);
     MediatorUnityAnalytics.CustomEvent("music_slider");
   }
 
@@ -82,7 +82,7 @@ public class SoundSettings : MonoBehaviour
 
     soundOn.SetActive(MSound.volume > 0.0f ? true : false);
     soundOff.SetActive(MSound.volume == 0.0f ? true : false);
-    onChangeMusicVolume.Invoke(MSound.volume);
+    onChangeSoundVolume.Invoke(MSound.volume);
     MediatorUnityAnalytics.CustomEvent("sound_slider");
   }
 

@@ -99,12 +99,12 @@ public class TextRepainter : MonoBehaviour {
                 }
                 else
                 {
-                    ChangeColor(text, (RectTransform)parent.parent);
+                    ChangeColor(text, parent.parent as RectTransform);
                 }
             }
             else
             {
-                ChangeColor(text, (RectTransform)parent.parent);
+                ChangeColor(text, parent.parent as RectTransform);
             }
         }
     } 

@@ -169,6 +169,12 @@ public class CityJobsTests : GameTest
 		Put(player, 0, 0);
 		EngineHost.RunSeconds(3);
 		Assert.Equal(traffic.Select(t => t.GetInstanceID()).OrderBy(i => i), Roots("TrafficCar").Select(t => t.GetInstanceID()).OrderBy(i => i));
+
+		// A parked-car generator with one prefab and a limit of 3 warms up 3 hidden copies of it.
+		var van = Find<EmptyCarsGenerator>().prefabs[1];
+		var one = Build.Go("OneParked").Add<EmptyCarsGenerator>(("prefabs", new[] { van }), ("limit", 3));
+		EngineHost.Step();
+		Assert.Equal(3, one.pollObjects[0].Count(t => t.name == van.name + "(Clone)" && !t.gameObject.activeSelf));
 	}
 
 	[Theory]

@@ -313,7 +313,7 @@ public class ToolsTests : ScreensTest
 	public void J35_TextRepainter_RecoloursTextsOnListedPanels()
 	{
 		TextRepainter repainter = null;
-		Text onLight = null, overflowing = null, onDark = null, always = null;
+		Text onLight = null, overflowing = null, onDark = null, always = null, loose = null;
 		Fixture(() =>
 		{
 			var ui = Build.Canvas("UI").transform;
@@ -331,6 +331,7 @@ public class ToolsTests : ScreensTest
 			onDark = Build.Text("OnDark", Panel("DarkPanel", "panel_dark").transform);
 			var popup = Panel("Popup", "panel_dark");
 			always = Build.Text("Always", popup.transform);
+			loose = Build.Text("Loose", Build.Canvas("WorldCanvas", Build.Go("Holder").transform).transform);   // a canvas under a plain object
 			repainter = Build.Go("Repainter").Add<TextRepainter>(("_textColor", Color.blue),
 				("_spritePanelNames", new System.Collections.Generic.List<string> { "panel_light" }),
 				("_alwaysRepaintPrefabList", new System.Collections.Generic.List<GameObject> { popup.gameObject }));
@@ -340,6 +341,7 @@ public class ToolsTests : ScreensTest
 		Assert.Equal(Color.white, overflowing.color);
 		Assert.Equal(Color.white, onDark.color);
 		Assert.Equal(Color.blue, always.color);
+		Assert.Equal(Color.white, loose.color);
 
 		EngineHost.LoadScene("Level1");   // its prefabs are kept out of the scene, so Repaint walks only what the scene holds
 		Menu(Build.Go("Repainter").AddComponent<TextRepainter>(), "Repaint");
@@ -460,8 +462,15 @@ public class HintsTests : ScreensTest
 	{
 		EngineHost.LoadScene("Level1");
 		Object.Destroy(Find<GTAQuestSystem>().gameObject);   // no quest offer stops the clock here
-		EngineHost.Step(2);
 		var player = Named("Player");
+		// A hooligan after the player, run down by a car in the first frame (before the hints have looked for the player).
+		var early = Object.Instantiate(Resources.Load<GameObject>("Npc/Hooligan"), new Vector3(3, 0, 3), Quaternion.identity);
+		early.GetComponent<AIChar>().target_for_attake = player.transform;
+		var car = Build.Go("Car", null, typeof(BoxCollider));
+		car.transform.position = early.transform.position + new Vector3(-1.5f, 1, 0);   // it reaches him in the first physics step
+		car.Add<Rigidbody>(("mass", 1500f), ("useGravity", false)).velocity = Vector3.right * 100;
+		EngineHost.Step(2);
+		Assert.Equal(0, early.GetComponent<CharLife>().CurrentHealth);
 		var life = player.GetComponent<CharLife>();
 		var tpc = player.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>();
 		Text Hint(string name) => Named(name).GetComponent<Text>();
