@@ -106,7 +106,7 @@ public class CasinoController : MonoBehaviour
         wonRate = rate * 20;
         SoundPlayer.Instance.Play(wonSound);
       }
-      else
+      else if (groups.Count() == 5)
         SoundPlayer.Instance.Play(lostSound);
 
       if (wonRate > 0)

@@ -43,7 +43,8 @@ public class GTAQuestSystem : MonoBehaviour
     public static GTAQuestSystem inst;
 
     private DateTime timeQuest;
-    private int countAttemt;
+    // The attempt at the current quest: each failure raises it, and a success sets it back to 1.
+    private int countAttemt = 1;
 
     /// <summary>
     /// Must follow an offer: it clones curQuest, so calling it before PreperQuest has set one fails
@@ -137,7 +138,7 @@ public class GTAQuestSystem : MonoBehaviour
 	private void AcceptIter()
     {
         // curQuest held the list's prefab; from here it refers to the spawned copy.
-        curQuest = Instantiate(curQuest.transform, Vector3.zero, default(Quaternion)).GetComponent<BaseQuest>();
+        curQuest = Instantiate(curQuest.transform, Vector3.zero, Quaternion.identity).GetComponent<BaseQuest>();
 
         // Reported numbers are one-based: saved index 2 with type X gives quest_3_X.
         string descr = String.Format("quest_{0}_{1}", PlayerPrefs.GetInt("CurQuest", 0) + 1, curQuest.questType);
@@ -145,8 +146,6 @@ public class GTAQuestSystem : MonoBehaviour
 
         MediatorUnityAnalytics.AcceptQuest(PlayerPrefs.GetInt("CurQuest", 0) + 1);
         timeQuest = DateTime.Now;
-        // Starts at 1 on acceptance; each failure raises it.
-        countAttemt = 1;
         AdsController.StartQuest(GetProgerss());
         if (OnQuestStarted != null)
         {
@@ -174,7 +173,9 @@ public class GTAQuestSystem : MonoBehaviour
 
             var completeQuestTime = (int)Math.Max((DateTime.Now - timeQuest).TotalSeconds, 0);
             MediatorUnityAnalytics.QuestComplete(descr);
-            MediatorUnityAnalytics.CompleteQuest(PlayerPrefs.GetInt("CurQuest", 0) + 1, completeQuestTime, countAttemt);
+            // The index has moved on, so it is now the one-based number of the quest just played.
+            MediatorUnityAnalytics.CompleteQuest(PlayerPrefs.GetInt("CurQuest", 0), completeQuestTime, countAttemt);
+            countAttemt = 1;
         }
         else
         {

@@ -61,11 +61,12 @@ public class IsCameraFarAwayThenDestroyCar : MonoBehaviour
     }
 
     /// <summary>
-    /// Clearing the flag starts the distance checks. OnDisable unsubscribes only while the flag is
-    /// still true.
+    /// Clearing the flag starts the distance checks; the handler unsubscribes here, since OnDisable
+    /// unsubscribes only while the flag is still true.
     /// </summary>
     private void QuestComplete(bool state)
     {
         afterQuestComplete = false;
+        GTAQuestSystem.OnQuestCompleted -= QuestComplete;
     }
 }

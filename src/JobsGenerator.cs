@@ -101,14 +101,14 @@ public class JobsGenerator : MonoBehaviour
         if (type == 0)
         {
             messageDestrEnems.GetComponent<Text>().text = "Destroy Enemie";
-            curJob = Instantiate(prefs[type], points[Random.Range(0, points.Length - 1)], new Quaternion());
+            curJob = Instantiate(prefs[type], points[Random.Range(0, points.Length)], new Quaternion());
         }
         if (type == 1)
         {
             messageDestrEnems.GetComponent<Text>().text = "Stop The Car!";
 
             CarWayPoint[] allCarWayPoint = FindObjectsOfType<CarWayPoint>();
-            CarWayPoint f = allCarWayPoint[Random.Range(0, allCarWayPoint.Length - 1)];
+            CarWayPoint f = allCarWayPoint[Random.Range(0, allCarWayPoint.Length)];
             curJob = Instantiate(prefs[type], f.transform.position, new Quaternion());
             curJob.LookAt(f.list_otm[0].transform.position);
             curJob.GetComponent<Rigidbody>().velocity = curJob.forward * 10.0f;
@@ -122,8 +122,10 @@ public class JobsGenerator : MonoBehaviour
     public void PromoLook()
     {
         if (AdsManager.Instance != null)
+        {
             AdsController.ShowRewarded();
-        AdsManager.Instance.ShowRewardedVideo(PromoLookCompleted);
+            AdsManager.Instance.ShowRewardedVideo(PromoLookCompleted);
+        }
     }
     void PromoLookCompleted()
     {

@@ -14,6 +14,7 @@ public class KillEnemiesJob : MonoBehaviour
 	public bool ifKillAllFinish = true;
 
 	Transform[] enems;
+	bool[] deadCounted;
 	Transform player;
 	BaseQuest bq;
 	public bool init = false;
@@ -47,6 +48,7 @@ public class KillEnemiesJob : MonoBehaviour
 		}
 
 	    enems = new Transform[totalCount];
+	    deadCounted = new bool[totalCount];
 		int ind = 0;
 		foreach(EnemyItem item in enemies)
 		{
@@ -101,7 +103,7 @@ public class KillEnemiesJob : MonoBehaviour
 		}
 
 		// Recounted from the total on every pass. A slot is dead when destroyed or when it has
-		// lost its AICharacter, and the ads call runs for each dead slot on every pass.
+		// lost its AICharacter, and the ads call runs once for each slot, on the pass that finds it dead.
 		bq.enames = enems.Length;
 
 		for (int i = 0; i < enems.Length; i++)
@@ -109,12 +111,14 @@ public class KillEnemiesJob : MonoBehaviour
 			if(enems[i] == null)
 			{
 				bq.enames--;
-                AdsController.AddDeadCriminalsQuest();
+                if (!deadCounted[i]) AdsController.AddDeadCriminalsQuest();
+                deadCounted[i] = true;
             }
 			else if(enems[i].GetComponent<AICharacter>() == null)
 			{
 				bq.enames--;
-                AdsController.AddDeadCriminalsQuest();
+                if (!deadCounted[i]) AdsController.AddDeadCriminalsQuest();
+                deadCounted[i] = true;
             }
 		}
 

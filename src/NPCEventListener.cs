@@ -13,6 +13,7 @@ public class NPCEventListener : MonoBehaviour
 
 	void OnDestroy ()
 	{
+		if (NPCEventMaster.Instance == null) return;
 		NPCEventMaster.Instance.OnNPCSpawned -= OnNPCSpawned;
 		NPCEventMaster.Instance.OnNPCDamaged -= OnNPCDamaged;
 		NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;

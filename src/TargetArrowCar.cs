@@ -9,7 +9,8 @@ public class TargetArrowCar : MonoBehaviour
   void Start()
   {
     JoinArrow.TargetArrowCar(this.gameObject, type, isBigCar);
-    Destroy(this);
+    if (!destroyIsQuestComplete)
+      Destroy(this);
   }
 
   private void OnEnable()

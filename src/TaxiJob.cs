@@ -36,7 +36,7 @@ public class TaxiJob : MonoBehaviour
         }
         if (indexPosition >= positions.Length)
         {
-            indexPosition = 0;
+            indexPosition = -1;
             return false;
         }
         return true;

@@ -4,8 +4,8 @@
  * car reaches the matching end point. Update drives a small state machine in stageQuest, while the
  * car enter and exit events from CarEnterBtn.inst switch stages and keep tr_playerCar and
  * passenger_Car current. ActiveSubQuest fills the passenger fields that every stage reads, so it
- * must run before the stage logic. It runs once the CarEnterBtn instance exists and again after
- * each payout delay.
+ * must run before the stage logic. It runs once the CarEnterBtn instance exists, again after
+ * each payout delay, and when the passenger dies.
  */
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
@@ -144,12 +144,15 @@ public class TaxiPermanently : MonoBehaviour
             return;
         }
 
+        // Until the CarEnterBtn instance exists, ActiveSubQuest has not run and there is no passenger.
+        if (carEnterBtn == null) return;
+
         //если пассажир погиб, то сбрасываем индекс позиций
         if (passenger_charLige.CurrentHealth <= 0)
         {
-            // While the passenger's health is at or below zero, every frame stops here with the
-            // index at 0, so no stage below runs.
-            indexPosition = 0;
+            // The positions start over from the first pair with a new passenger.
+            indexPosition = -1;
+            ActiveSubQuest();
             return;
         }
 

@@ -336,8 +336,13 @@ public class CityJobsTests : GameTest
 		var enemies = UnityEngine.Object.FindObjectsOfType<kill_man>();
 		Assert.Equal(3, enemies.Length);
 		Assert.Single(enemies, e => e.name == "Boss(Clone)");
-		foreach (var e in enemies) e.GetComponent<CharLife>().TakeDamage(1000, player.gameObject);
+		int Deaths() => AdsController.calls.Count(c => c == "AddDeadCriminalsQuest");
+		int deaths = Deaths();
+		enemies[0].GetComponent<CharLife>().TakeDamage(1000, player.gameObject);
+		EngineHost.RunSeconds(2.5f);
+		foreach (var e in enemies.Skip(1)) e.GetComponent<CharLife>().TakeDamage(1000, player.gameObject);
 		Assert.True(Until(() => quest == null, 8));
+		Assert.Equal(3, Deaths() - deaths);   // each death reported once
 		Assert.Equal(300, AchievementsManager.CurrentGold);
 		Assert.Equal(200, AchievementsManager.CurrentXP);
 		Assert.Equal(1, GTAQuestSystem.GetCurrentNumberQuest());
@@ -428,6 +433,10 @@ public class CityJobsTests : GameTest
 	{
 		var quest = Quest(4);
 		var car = Roots("TargetCar")[0];
+		var wreck = Build.Go("Wreck");
+		wreck.SetActive(false);
+		wreck.AddComponent<TargetArrowCar>().destroyIsQuestComplete = true;
+		wreck.SetActive(true);
 		EngineHost.RunSeconds(1);
 		Assert.True(car.GetComponent<Rigidbody>().velocity.magnitude > 1, "it drives off");
 		var block = Named("ParkedCar").transform;
@@ -435,6 +444,7 @@ public class CityJobsTests : GameTest
 		block.rotation = car.rotation;
 		Put(CharParameters.inst.transform, car.position.x + 5, car.position.z);
 		Done(quest, 4);
+		Assert.True(wreck == null, "a car marked to go with the quest goes");
 		Assert.True(Until(() => car == null, 3.5f), "the stopped car goes away");
 	}
 
@@ -540,7 +550,11 @@ public class CityJobsTests : GameTest
 	{
 		var player = Level();
 		Transform Passenger(float x, float z) => Roots("Pedestrian").OrderBy(p => Vector3.Distance(p.position, new Vector3(x, 0, z))).First();
-		var passenger = Passenger(10, -30);
+		var killed = Passenger(10, -30);
+		killed.GetComponent<CharLife>().TakeDamage(1000);
+		EngineHost.Step(2);
+		var passenger = Named("TaxiMark").GetComponent<MiniMapMark>().target;
+		Assert.True(passenger != killed, "a killed passenger is followed by a new one");
 		Assert.True(Vector3.Distance(new Vector3(10, 0, -30), passenger.position) < 0.5f);
 		Assert.Same(passenger, Named("TaxiMark").GetComponent<MiniMapMark>().target);
 		Put(player, -3.5f, 0);
@@ -648,16 +662,19 @@ public class CityJobsTests : GameTest
 		Assert.Equal(500, AchievementsManager.CurrentGold);
 	}
 
-	[Fact]
-	public void J24_RivalFirstAtTheFinishWinsAndBrakes()
+	[Theory]
+	[InlineData(3)]
+	[InlineData(1)]   // the rival finishes while the player is still two checkpoints behind
+	public void J24_RivalFirstAtTheFinishWinsAndBrakes(int passed)
 	{
 		var (quest, car, rival, checks) = Race();
 		EngineHost.RunSeconds(5.1f);
-		for (int i = 0; i < 3; i++) Through(car, checks[i]);
+		for (int i = 0; i < passed; i++) Through(car, checks[i]);
 		rival.position = checks[3].position;
 		EngineHost.Step(2);
 		Assert.NotNull(rival.GetComponent<CarStop>());
 		Assert.True(Until(() => rival.GetComponent<Rigidbody>().velocity.magnitude < 1, 2), "the rival brakes");
+		for (int i = passed; i < 3; i++) Through(car, checks[i]);
 		car.position = checks[3].position + Vector3.forward;
 		Assert.True(Until(() => quest == null, 1));
 		Assert.Equal(11, GTAQuestSystem.GetCurrentNumberQuest());

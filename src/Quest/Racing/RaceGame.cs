@@ -77,8 +77,8 @@ namespace Quest.Racing
         private void UpdatePositions()
         {
             Transform currentTargetWayPoint = null;
-            // Only the player's trigger enables and disables checkpoints, so the first enabled
-            // collider is the player's current target.
+            // Only the player's trigger enables and disables checkpoints before the finish, which is
+            // open from the start and last, so the first enabled collider is the player's current target.
             Collider[] currentTargetWayPoint1 = goCheckPoints.GetComponentsInChildren<Collider>();
 
             foreach (Collider zone in currentTargetWayPoint1)
@@ -124,7 +124,7 @@ namespace Quest.Racing
         private bool CheckCars(GameObject car)
         {
             // The player's car always counts as a racer.
-            if (car == CarEnterBtn.inst.GetTargetCar().gameObject) return true;
+            if (CarEnterBtn.inst.GetTargetCar() != null && car == CarEnterBtn.inst.GetTargetCar().gameObject) return true;
             foreach (GameObject currCar in carsInRace)
             {
                 if (car == currCar)
@@ -143,6 +143,9 @@ namespace Quest.Racing
             // True only for the player's car; opponents take the other branches.
             bool isNotNpcCar = car.transform == CarEnterBtn.inst.GetTargetCar();
             bool isFinish = getWayPoint.isFinishPoint;
+            // The finish is open from the start for the opponents; the player's car counts only at
+            // the checkpoint shown to it.
+            if (isNotNpcCar && !meshRenderer.enabled) return;
 
             if (!isNotNpcCar && isFinish)
             {
@@ -221,6 +224,8 @@ namespace Quest.Racing
             // Listeners such as CarRacing and RaceTimer start on this event.
             OnStartRace.Invoke();
             started = true;
+            // The finish takes the opponents from the start, so one that gets there first is recorded.
+            goCheckPoints.transform.GetChild(goCheckPoints.transform.childCount - 1).GetComponent<Collider>().enabled = true;
         }
     }
 }
