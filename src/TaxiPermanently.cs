@@ -124,6 +124,8 @@ public class TaxiPermanently : MonoBehaviour
             carEnterBtn.OnGetOutTheCar.AddListener(OnGetOutTheCar);
 
             ActiveSubQuest();
+            // The new passenger starts, and gets its health, before the next frame.
+            return;
         }
 
         //если мы ждем след автомобиль

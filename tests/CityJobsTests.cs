@@ -557,6 +557,7 @@ public class CityJobsTests : GameTest
 	{
 		var player = Level();
 		Transform Passenger(float x, float z) => Roots("Pedestrian").OrderBy(p => Vector3.Distance(p.position, new Vector3(x, 0, z))).First();
+		Assert.Single(Roots("Pedestrian"), p => Vector3.Distance(p.position, new Vector3(10, 0, -30)) < 0.5f);   // one passenger at the start
 		var killed = Passenger(10, -30);
 		killed.GetComponent<CharLife>().TakeDamage(1000);
 		EngineHost.Step(2);
