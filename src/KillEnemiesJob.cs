@@ -14,7 +14,7 @@ public class KillEnemiesJob : MonoBehaviour
 	public bool ifKillAllFinish = true;
 
 	Transform[] enems;
-	bool[] deadCounted;
+	int deadReported;
 	Transform player;
 	BaseQuest bq;
 	public bool init = false;
@@ -48,7 +48,6 @@ public class KillEnemiesJob : MonoBehaviour
 		}
 
 	    enems = new Transform[totalCount];
-	    deadCounted = new bool[totalCount];
 		int ind = 0;
 		foreach(EnemyItem item in enemies)
 		{
@@ -103,7 +102,8 @@ public class KillEnemiesJob : MonoBehaviour
 		}
 
 		// Recounted from the total on every pass. A slot is dead when destroyed or when it has
-		// lost its AICharacter, and the ads call runs once for each slot, on the pass that finds it dead.
+		// lost its AICharacter; the dead only grow in number, so the ads call runs for those beyond
+		// the ones reported on earlier passes.
 		bq.enames = enems.Length;
 
 		for (int i = 0; i < enems.Length; i++)
@@ -111,16 +111,15 @@ public class KillEnemiesJob : MonoBehaviour
 			if(enems[i] == null)
 			{
 				bq.enames--;
-                if (!deadCounted[i]) AdsController.AddDeadCriminalsQuest();
-                deadCounted[i] = true;
+                if (enems.Length - bq.enames > deadReported) AdsController.AddDeadCriminalsQuest();
             }
 			else if(enems[i].GetComponent<AICharacter>() == null)
 			{
 				bq.enames--;
-                if (!deadCounted[i]) AdsController.AddDeadCriminalsQuest();
-                deadCounted[i] = true;
+                if (enems.Length - bq.enames > deadReported) AdsController.AddDeadCriminalsQuest();
             }
 		}
+		deadReported = enems.Length - bq.enames;
 
 		// With ifKillAllFinish off, the count is kept but the quest is never completed here.
 		if(!ifKillAllFinish) return;
