@@ -130,8 +130,8 @@ public void FigthingOn()
 		{
 			if(!rangedWeapon)
 			{
-				bool flag2 = Vector3.Distance(target_pos, transform.position)<1f && target_for_attake!=null && target_for_attake.GetComponent<Rigidbody>() != null;
-				if(flag2)
+				bool targetInReach = Vector3.Distance(target_pos, transform.position)<1f && target_for_attake!=null && target_for_attake.GetComponent<Rigidbody>() != null;
+				if(targetInReach)
 				{
 					if(timeBetweenAtacke > 0)
 					{

@@ -79,17 +79,17 @@ public class BaseQuest : MonoBehaviour
     /// <summary>
     /// Конец квеста 
     /// </summary>
-    /// <param name="vol">True - награда ; false - нет награды </param>
-    public void Completed(bool vol)
+    /// <param name="success">True - награда ; false - нет награды </param>
+    public void Completed(bool success)
     {
         if (GTAQuestSystem.GetCurrentNumberQuest() == 0)
         {
             MediatorUnityAnalytics.TimeCompletionOfTheFirstQuest((int)Time.unscaledTime - TimeStartQuest);
         }
-        GTAQuestSystem.inst.QuestCompletedInter(vol);
+        GTAQuestSystem.inst.QuestCompletedInter(success);
         Destroy(gameObject);
 
-        if (vol)
+        if (success)
         {
             AchievementsManager.AddGold(gold);
             if (xp > 0)

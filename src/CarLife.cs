@@ -51,8 +51,8 @@ public class CarLife : DestroyableObject
 			else dmg = GetComponent<Rigidbody>().velocity.magnitude/2f;
 			TakeDamage(dmg);
 			if (dmg > 5 && sparks) {
-				Transform param = Instantiate (sparks, cp.point, sparks.rotation) as Transform;
-				Destroy (param.gameObject, 0.5f);
+				Transform sparksInstance = Instantiate (sparks, cp.point, sparks.rotation) as Transform;
+				Destroy (sparksInstance.gameObject, 0.5f);
 			}
 			break;
 		}

@@ -26,33 +26,33 @@ public class CharLife : DestroyableObject, IFire
 
     private void OnEnable()
 	{
-		bool flag = false;
+		bool placed = false;
 		int count = charlifes.Count;
 		for (int i = 0; i < count; i++)
 		{
 			if (charlifes[i] == null)
 			{
 				charlifes[i] = this;
-				flag = true;
+				placed = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!placed)
 		{
 			charlifes.Add(this);
 		}
-		flag = false;
+		placed = false;
 		count = charls.Count;
 		for (int j = 0; j < count; j++)
 		{
 			if (charls[j] == null)
 			{
 				charls[j] = base.transform;
-				flag = true;
+				placed = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!placed)
 		{
 			charls.Add(base.transform);
 		}
@@ -230,14 +230,14 @@ public class CharLife : DestroyableObject, IFire
 		ContactPoint[] contacts = c.contacts;
 		foreach (ContactPoint contactPoint in contacts)
 		{
-			float num = 0f;
+			float damage = 0f;
 			// If the other root has a Rigidbody, damage is its speed times its mass divided by
 			// 1000, so speed 10 and mass 1500 give 15. Otherwise damage is half this body's own
 			// speed, so 12 gives 6.
-			num = ((!contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>()) ? (GetComponent<Rigidbody>().velocity.magnitude / 2f) : (contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().velocity.magnitude * contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().mass / 1000f));
-			if (num > 5f)
+			damage = ((!contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>()) ? (GetComponent<Rigidbody>().velocity.magnitude / 2f) : (contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().velocity.magnitude * contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().mass / 1000f));
+			if (damage > 5f)
 			{
-				TakeDamage(num, c.collider.gameObject, 1f);
+				TakeDamage(damage, c.collider.gameObject, 1f);
 			}
 			// Only the first contact point is considered.
 			break;
