@@ -146,7 +146,7 @@ public class AIPresidentController : MonoBehaviour
 		for(int i = 0; i< numberOfDefenders; i++)
 		{
 			Vector3 spawnPos = transform.position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5));
-			GameObject def = (GameObject)Instantiate(defenderPrefab, spawnPos, new Quaternion());
+			GameObject def = Instantiate(defenderPrefab, spawnPos, new Quaternion());
 			defendersAIs.Add(def.GetComponent<AICharacter>());
 		}
 	}

@@ -51,7 +51,7 @@ public class CarLife : DestroyableObject
 			else dmg = GetComponent<Rigidbody>().velocity.magnitude/2f;
 			TakeDamage(dmg);
 			if (dmg > 5 && sparks) {
-				Transform sparksInstance = Instantiate (sparks, cp.point, sparks.rotation) as Transform;
+				Transform sparksInstance = Instantiate (sparks, cp.point, sparks.rotation);
 				Destroy (sparksInstance.gameObject, 0.5f);
 			}
 			break;

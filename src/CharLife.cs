@@ -47,14 +47,14 @@ public class CharLife : DestroyableObject, IFire
 		{
 			if (charls[j] == null)
 			{
-				charls[j] = base.transform;
+				charls[j] = transform;
 				placed = true;
 				break;
 			}
 		}
 		if (!placed)
 		{
-			charls.Add(base.transform);
+			charls.Add(transform);
 		}
     }
 
@@ -64,9 +64,9 @@ public class CharLife : DestroyableObject, IFire
 		{
 			charlifes.Remove(this);
 		}
-		if (charls.Contains(base.transform))
+		if (charls.Contains(transform))
 		{
-			charls.Remove(base.transform);
+			charls.Remove(transform);
 		}
 	}
 
@@ -102,8 +102,8 @@ public class CharLife : DestroyableObject, IFire
 	{
 		base.Start();
 		// Detaches from any parent so that moving the parent no longer moves this character.
-		base.transform.SetParent(null);
-		isPlayer = base.gameObject.CompareTag("Player");
+		transform.SetParent(null);
+		isPlayer = gameObject.CompareTag("Player");
 	}
 
 	public override void RestoreHealthPercentage(float p)
@@ -128,9 +128,9 @@ public class CharLife : DestroyableObject, IFire
 		base.DestroyObject();
 		if(NPCEventMaster.Instance.OnNPCDied != null)
 			NPCEventMaster.Instance.OnNPCDied(this);
-		if (base.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>())
+		if (GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>())
 		{
-			base.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);
+			GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);
 		}
 		else
 		{
@@ -138,22 +138,19 @@ public class CharLife : DestroyableObject, IFire
 		}
 		if (!isPlayer)
 		{
-			base.GetComponent<Collider>().enabled = false;
-			Destroy(base.GetComponent<AIChar>());
-			Destroy(base.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>());
-			Destroy(base.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>());
-			base.GetComponent<Animator>().enabled = false;
-			Destroy(base.GetComponent<Rigidbody>());
-			if ((bool)GetComponentInChildren<RagdollEnabler>())
+			GetComponent<Collider>().enabled = false;
+			Destroy(GetComponent<AIChar>());
+			Destroy(GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>());
+			Destroy(GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>());
+			GetComponent<Animator>().enabled = false;
+			Destroy(GetComponent<Rigidbody>());
+			if (GetComponentInChildren<RagdollEnabler>())
 			{
 				GetComponentInChildren<RagdollEnabler>().ActivateRagdoll();
 			}
 			// Destroy only takes effect at the end of the frame, so the component fetched here is
 			// still present.
-			base.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);
-		}
-		else
-		{
+			GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);
 		}
 		if (isPlayer)
 		{
@@ -167,7 +164,7 @@ public class CharLife : DestroyableObject, IFire
 			};
 			GameMenu.Instance.OnReplaySuccess += restore;
 		}
-		else if((bool)money)
+		else if(money)
 		{
 			// The money appears one unit above the body.
 			Instantiate(money, transform.position + Vector3.up, default(Quaternion));
@@ -191,15 +188,15 @@ public class CharLife : DestroyableObject, IFire
 		TakeDamage(damage, damageSource);
 		// Random.value lies between 0 and 1, so a probability of 1 knocks the character down in
 		// practically every case.
-		if (UnityEngine.Random.value < knockDownProbability && (bool)GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>())
+		if (UnityEngine.Random.value < knockDownProbability && GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>())
 		{
-			base.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);
+			GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);
 		}
 		else
 		{
-			base.GetComponent<Animator>().SetTrigger("ResivePunch");
+			GetComponent<Animator>().SetTrigger("ResivePunch");
 		}
-		if ((bool)GetComponent<AIChar>())
+		if (GetComponent<AIChar>())
 		{
 			GetComponent<AIChar>().FigthingOn();
 		}
@@ -227,14 +224,12 @@ public class CharLife : DestroyableObject, IFire
 
 	private void OnCollisionEnter(Collision c)
 	{
-		ContactPoint[] contacts = c.contacts;
-		foreach (ContactPoint contactPoint in contacts)
+		foreach (ContactPoint contactPoint in c.contacts)
 		{
-			float damage = 0f;
 			// If the other root has a Rigidbody, damage is its speed times its mass divided by
 			// 1000, so speed 10 and mass 1500 give 15. Otherwise damage is half this body's own
 			// speed, so 12 gives 6.
-			damage = ((!contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>()) ? (GetComponent<Rigidbody>().velocity.magnitude / 2f) : (contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().velocity.magnitude * contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().mass / 1000f));
+			float damage = ((!contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>()) ? (GetComponent<Rigidbody>().velocity.magnitude / 2f) : (contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().velocity.magnitude * contactPoint.otherCollider.transform.root.GetComponent<Rigidbody>().mass / 1000f));
 			if (damage > 5f)
 			{
 				TakeDamage(damage, c.collider.gameObject, 1f);
