@@ -20,10 +20,10 @@ public class DZCharController : MonoBehaviour
 
     void FixedUpdate()
     {
-        int oneFootOnGraund = 2;
+        int footBelowGraund = 2;
         if (foots[0].onGraund != 0 && foots[1].onGraund != 0)
         {
-            if (foots[0].onGraund == oneFootOnGraund && foots[1].onGraund == oneFootOnGraund)
+            if (foots[0].onGraund == footBelowGraund && foots[1].onGraund == footBelowGraund)
                 m_Rigidbody.velocity = Vector3.up * 0.1f;
             else
                 m_Rigidbody.velocity = Vector3.zero;

@@ -34,7 +34,7 @@ public class EnemyPistol : MonoBehaviour
 			fire.gameObject.SetActive (true);
 			Invoke ("FireOff", 0.1f);
 
-			Transform param = null;
+			Transform effect = null;
 			RaycastHit hit;
 			Vector3 po = transform.position;
 			if (transform.root.GetComponent<Rigidbody> ()) {
@@ -47,17 +47,17 @@ public class EnemyPistol : MonoBehaviour
 					if(hit.rigidbody.transform.root.GetComponent<CharLife>())
 					{
 						hit.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(50);
-						param = Instantiate (blood, hit.point, new Quaternion ()) as Transform;
-						Destroy(param.gameObject,0.5f);
+						effect = Instantiate (blood, hit.point, new Quaternion ()) as Transform;
+						Destroy(effect.gameObject,0.5f);
 					}
 					if(hit.rigidbody!=null)hit.rigidbody.AddForce((-transform.right*1).normalized*10000);
 					print ("Udar");
 				}
 				
-				if(param==null)
+				if(effect==null)
 				{
-					param = Instantiate (sparks, hit.point, new Quaternion ()) as Transform;
-					Destroy (param.gameObject, 0.3f);
+					effect = Instantiate (sparks, hit.point, new Quaternion ()) as Transform;
+					Destroy (effect.gameObject, 0.3f);
 				}
 			}
 		}		

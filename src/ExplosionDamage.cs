@@ -16,10 +16,10 @@ using System.Collections.Generic;
 		{
 
 
-			Collider[] nera = Physics.OverlapSphere(transform.position, explosionRange);
+			Collider[] colliders = Physics.OverlapSphere(transform.position, explosionRange);
 			HashSet<Transform> damaged = new HashSet<Transform>();
 			
-			foreach (Collider c in nera) 
+			foreach (Collider c in colliders) 
 			{
 				// Each body is hurt once, by the first of its colliders found; within 1 it takes the full damage.
 				if(!damaged.Add(c.transform.root))

@@ -71,18 +71,18 @@ public class FootPassangersGenerator : MonoBehaviour
                 Transform spawnPoint = null;    
                 if (GetSpawnPoint(mainCamera, spawnDistance, out spawnPoint, cameraPosition))
                 {
-                    Transform asd = SpawnNewObject(spawnPoint);
+                    Transform pedestrian = SpawnNewObject(spawnPoint);
 
                     if (NPCEventMaster.Instance.OnNPCSpawned != null)
-                        NPCEventMaster.Instance.OnNPCSpawned(asd.GetComponent<CharLife>());
+                        NPCEventMaster.Instance.OnNPCSpawned(pedestrian.GetComponent<CharLife>());
 
 
-                    asd.gameObject.AddComponent<FootPassagerDeadController>();
+                    pedestrian.gameObject.AddComponent<FootPassagerDeadController>();
 
-                    Vector3 newPosition = asd.position;
-                    if (Align(asd, out newPosition))
+                    Vector3 newPosition = pedestrian.position;
+                    if (Align(pedestrian, out newPosition))
                     {
-                        asd.position = newPosition;
+                        pedestrian.position = newPosition;
                     }
                 }
                 else
@@ -204,8 +204,8 @@ public class FootPassangersGenerator : MonoBehaviour
         Vector3 distVector = point.position - cameraPosition;
         // A visible point is still accepted when it lies farther than half of spawnDistance from
         // the camera, for example beyond 40 units when spawnDistance is 80.
-        bool behindCamera = distVector.sqrMagnitude > (spawnDistance * 0.5f) * (spawnDistance * 0.5f);
-        if (isVisible &&  behindCamera)
+        bool farFromCamera = distVector.sqrMagnitude > (spawnDistance * 0.5f) * (spawnDistance * 0.5f);
+        if (isVisible &&  farFromCamera)
         {
             return true;
         }

@@ -26,12 +26,12 @@ public class IndicateObjOnMap : MonoBehaviour
 	private void SetMarks ()
 	{
 		MiniMapMark[] marks = FindObjectsOfType<MiniMapMark>();
-		foreach (MiniMapMark q in marks)
+		foreach (MiniMapMark miniMapMark in marks)
 		{
-		    if (q.target == null)
+		    if (miniMapMark.target == null)
 		    {
-		        q.target = transform;
-                mark = q;
+		        miniMapMark.target = transform;
+                mark = miniMapMark;
                 return;
 		    }
 		}

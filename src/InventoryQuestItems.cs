@@ -25,11 +25,11 @@ public class InventoryQuestItems : MonoBehaviour {
     public void AddItem(int id, Sprite item, int count){
         // The clone is not parented here, so placing it in a layout is up to the caller. Its child
         // Text shows the count and its Image shows the sprite.
-        GameObject temp = Instantiate(goEmpty);
-        temp.GetComponentInChildren<UnityEngine.UI.Text>().text = count.ToString();
-        temp.GetComponent<UnityEngine.UI.Image>().sprite = item;
+        GameObject goItem = Instantiate(goEmpty);
+        goItem.GetComponentInChildren<UnityEngine.UI.Text>().text = count.ToString();
+        goItem.GetComponent<UnityEngine.UI.Image>().sprite = item;
 
-        ItemData itemData = new ItemData(item, count, temp.gameObject);
+        ItemData itemData = new ItemData(item, count, goItem.gameObject);
         itemData.id = id;
         listItems.Add(itemData);
     }
