@@ -47,7 +47,7 @@ public class EnemyPistol : MonoBehaviour
 					if(hit.rigidbody.transform.root.GetComponent<CharLife>())
 					{
 						hit.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(50);
-						effect = Instantiate (blood, hit.point, new Quaternion ()) as Transform;
+						effect = Instantiate (blood, hit.point, new Quaternion ());
 						Destroy(effect.gameObject,0.5f);
 					}
 					if(hit.rigidbody!=null)hit.rigidbody.AddForce((-transform.right*1).normalized*10000);
@@ -56,7 +56,7 @@ public class EnemyPistol : MonoBehaviour
 				
 				if(effect==null)
 				{
-					effect = Instantiate (sparks, hit.point, new Quaternion ()) as Transform;
+					effect = Instantiate (sparks, hit.point, new Quaternion ());
 					Destroy (effect.gameObject, 0.3f);
 				}
 			}

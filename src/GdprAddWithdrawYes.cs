@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class GdprAddWithdrawYes : MonoBehaviour {
 
     void Start () {
-        base.GetComponent<Button>().onClick.AddListener(() => {
+        GetComponent<Button>().onClick.AddListener(() => {
 
             ControllerGpdrData.IsAccept = false;
             GameObject.FindObjectOfType<ControllerPrivacyPolicyPanels>().ShowLoadingPanel();

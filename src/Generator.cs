@@ -194,7 +194,7 @@ public class Generator : MonoBehaviour {
 	}
 
 	Transform FunctionInstanceGameObect (DataObject dataObject) {
-		return (Instantiate (dataObject.prefab, dataObject.position, dataObject.rotation) as Transform);
+		return Instantiate (dataObject.prefab, dataObject.position, dataObject.rotation);
 	}
 
 	protected virtual void FunctionResetGameObect (DataObject dataObject, GameObject spawnedGameObject) {

@@ -26,8 +26,7 @@ public class HideImageByParentRect : MonoBehaviour {
 	/// </summary>
 	void Update () {
 
-		Vector2 _parentRectLevelPos; 
-		_parentRectLevelPos = new Vector2 ();
+		Vector2 _parentRectLevelPos = new Vector2 ();
 		// Only the local x and y are used, so the child's rotation and scale are not taken into
 		// account.
 		_parentRectLevelPos += new Vector2 (_thisRect.localPosition.x, _thisRect.localPosition.y);
