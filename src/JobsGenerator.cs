@@ -108,9 +108,9 @@ public class JobsGenerator : MonoBehaviour
             messageDestrEnems.GetComponent<Text>().text = "Stop The Car!";
 
             CarWayPoint[] allCarWayPoint = FindObjectsOfType<CarWayPoint>();
-            CarWayPoint f = allCarWayPoint[Random.Range(0, allCarWayPoint.Length)];
-            curJob = Instantiate(prefs[type], f.transform.position, new Quaternion());
-            curJob.LookAt(f.list_otm[0].transform.position);
+            CarWayPoint wayPoint = allCarWayPoint[Random.Range(0, allCarWayPoint.Length)];
+            curJob = Instantiate(prefs[type], wayPoint.transform.position, new Quaternion());
+            curJob.LookAt(wayPoint.list_otm[0].transform.position);
             curJob.GetComponent<Rigidbody>().velocity = curJob.forward * 10.0f;
         }
 

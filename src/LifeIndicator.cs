@@ -8,11 +8,11 @@ using UnityStandardAssets.Characters.ThirdPerson;
 public class LifeIndicator : MonoBehaviour
 {
 
-    UnityEngine.UI.Image rt;
+    UnityEngine.UI.Image img;
     CharLife cl;
     private void Awake()
     {
-        rt = GetComponent<UnityEngine.UI.Image>();
+        img = GetComponent<UnityEngine.UI.Image>();
         InvokeRepeating("Work", 0, 0.1f);
     }
 
@@ -22,7 +22,7 @@ public class LifeIndicator : MonoBehaviour
         {
             // Health is scaled by Max_health times 100; for example, with Max_health 1 a
             // CurrentHealth of 50 fills half the bar.
-            rt.fillAmount = cl.CurrentHealth / (CharParameters.inst.Max_health*100);
+            img.fillAmount = cl.CurrentHealth / (CharParameters.inst.Max_health*100);
         }
         else
         {

@@ -23,10 +23,10 @@ public class MoneyPachka : MonoBehaviour
 
     private void DoIt()
     {
-        ThirdPersonUserControl[] objects = FindObjectsOfType<ThirdPersonUserControl>();
-        foreach (ThirdPersonUserControl obj in objects)
+        ThirdPersonUserControl[] controls = FindObjectsOfType<ThirdPersonUserControl>();
+        foreach (ThirdPersonUserControl control in controls)
         {
-            if (obj.enabled && Vector3.Distance(obj.transform.position, transform.position) < 1)
+            if (control.enabled && Vector3.Distance(control.transform.position, transform.position) < 1)
             {
                 CharParameters.inst.Money += 100;
                 GetComponent<AudioSource>().Play();
@@ -36,11 +36,11 @@ public class MoneyPachka : MonoBehaviour
                 CancelInvoke("DoIt");
                 // GetComponentsInChildren also returns the root, which is skipped because
                 // deactivating it would stop its AudioSource.
-                foreach (Transform VARIABLE in transform.GetComponentsInChildren<Transform>())
+                foreach (Transform child in transform.GetComponentsInChildren<Transform>())
                 {
-                    if (VARIABLE != transform)
+                    if (child != transform)
                     {
-                        VARIABLE.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
                 }
                 Destroy(gameObject, 1);

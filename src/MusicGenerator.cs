@@ -22,33 +22,33 @@ public class MusicGenerator : MonoBehaviour {
     // Update is called once per frame
     void Update () {
 
-        float tmp,tmp2;
+        float other_volume,wanted_volume;
         // Below 0.2 the calm track is wanted. With speed_change at 0.1, each fade moves 8 dB per
         // second, so a full 80 dB fade takes about 10 seconds.
         if (cur_temp<0.2)
         {
-            action.audioMixer.GetFloat("ActionVolume", out tmp);
-            action.audioMixer.GetFloat("NoActionVolume", out tmp2);
-            if (tmp2 < 0)
+            action.audioMixer.GetFloat("ActionVolume", out other_volume);
+            action.audioMixer.GetFloat("NoActionVolume", out wanted_volume);
+            if (wanted_volume < 0)
             {
-                action.audioMixer.SetFloat("NoActionVolume", tmp2 + 80 * Time.deltaTime*speed_change);
+                action.audioMixer.SetFloat("NoActionVolume", wanted_volume + 80 * Time.deltaTime*speed_change);
             }
-            else if (tmp > -80)
+            else if (other_volume > -80)
             {
-                action.audioMixer.SetFloat("ActionVolume", tmp - 80 * Time.deltaTime * speed_change);
+                action.audioMixer.SetFloat("ActionVolume", other_volume - 80 * Time.deltaTime * speed_change);
             }
             }
         else
         {
-            action.audioMixer.GetFloat("NoActionVolume", out tmp);
-            action.audioMixer.GetFloat("ActionVolume", out tmp2);
-            if (tmp2 < 0)
+            action.audioMixer.GetFloat("NoActionVolume", out other_volume);
+            action.audioMixer.GetFloat("ActionVolume", out wanted_volume);
+            if (wanted_volume < 0)
             {
-                action.audioMixer.SetFloat("ActionVolume", tmp2 + 80 * Time.deltaTime * speed_change);
+                action.audioMixer.SetFloat("ActionVolume", wanted_volume + 80 * Time.deltaTime * speed_change);
             }
-            else if (tmp > -80)
+            else if (other_volume > -80)
             {
-                action.audioMixer.SetFloat("NoActionVolume", tmp - 80 * Time.deltaTime * speed_change);
+                action.audioMixer.SetFloat("NoActionVolume", other_volume - 80 * Time.deltaTime * speed_change);
             }
         }
 

@@ -47,29 +47,29 @@ public class Peshehodes : MonoBehaviour {
         t1 = 0;
         if (chars.Count<limit)
 		{
-            foreach(Transform eds in marks)
+            foreach(Transform mark in marks)
             {
-                float dist2 = Vector3.Distance(eds.position, Camera.main.transform.position);
+                float mark_dist = Vector3.Distance(mark.position, Camera.main.transform.position);
                 // A mark qualifies only in the ring 25 to 50 units from the camera, inside the
                 // 50-unit despawn range.
-                if (dist2 < dist && dist2> dist / 2 )
+                if (mark_dist < dist && mark_dist> dist / 2 )
                 {
-                    Collider[] tmpcols = Physics.OverlapSphere(eds.position, 3);
-                    bool is_ok=false;
-                    foreach(Collider cols in tmpcols)
+                    Collider[] tmpcols = Physics.OverlapSphere(mark.position, 3);
+                    bool is_blocked=false;
+                    foreach(Collider col in tmpcols)
                     {
                         // Any collider within 3 units whose root has a Rigidbody blocks the mark,
                         // so a spawn never lands on a physics character.
-                        if (cols.transform.root.GetComponent<Rigidbody>())
+                        if (col.transform.root.GetComponent<Rigidbody>())
                         {
-                            is_ok=true;
+                            is_blocked=true;
                         }
                     }
 
                     RaycastHit hit;
-					if (!is_ok && Physics.Raycast(eds.position, Vector3.down, out hit, 3))
+					if (!is_blocked && Physics.Raycast(mark.position, Vector3.down, out hit, 3))
                     {
-						chars.Add(Instantiate(chars_prefs[Random.Range(0, chars_prefs.Length)], hit.point, eds.rotation));
+						chars.Add(Instantiate(chars_prefs[Random.Range(0, chars_prefs.Length)], hit.point, mark.rotation));
                         // Returning here skips the cull for this tick.
                         return;
 					}

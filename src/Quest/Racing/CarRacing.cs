@@ -31,8 +31,8 @@ namespace Quest.Racing
         {
             GetComponent<Rigidbody>().isKinematic = false;
             RCC_AICarController ai = GetComponent<RCC_AICarController>();
-            RCC_CarControllerV3 r = GetComponent<RCC_CarControllerV3>();
-            if (!r.engineRunning) StartCoroutine(r.StartEngine());
+            RCC_CarControllerV3 carController = GetComponent<RCC_CarControllerV3>();
+            if (!carController.engineRunning) StartCoroutine(carController.StartEngine());
             // A forward speed of 10 units per second, so the car does not set off from rest.
             GetComponent<Rigidbody>().velocity = transform.forward * 10f; 
         }

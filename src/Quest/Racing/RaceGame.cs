@@ -79,9 +79,9 @@ namespace Quest.Racing
             Transform currentTargetWayPoint = null;
             // Only the player's trigger enables and disables checkpoints before the finish, which is
             // open from the start and last, so the first enabled collider is the player's current target.
-            Collider[] currentTargetWayPoint1 = goCheckPoints.GetComponentsInChildren<Collider>();
+            Collider[] checkPointColliders = goCheckPoints.GetComponentsInChildren<Collider>();
 
-            foreach (Collider zone in currentTargetWayPoint1)
+            foreach (Collider zone in checkPointColliders)
             {
                 if (zone.enabled)
                 {
