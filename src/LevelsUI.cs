@@ -25,7 +25,7 @@ public class LevelsUI : MonoBehaviour {
 		{
 			LevelButton button = Instantiate(buttonPrefab);
 			button.transform.SetParent(container.transform, false);
-			button.transform.localScale = new Vector3(1, 1, 1);
+			button.transform.localScale = Vector3.one;
 			button.name = "level" + (i+1).ToString();
 			button.levelID = i;
 		}

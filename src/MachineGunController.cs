@@ -54,7 +54,7 @@ public class MachineGunController : MonoBehaviour {
                     if (hit.rigidbody.transform.root.GetComponent<CharLife>())
                     {
                         hit.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(50, gameObject, 1f);
-                        curObjSpark = (Transform)Instantiate(blood, hit.point, new Quaternion());
+                        curObjSpark = Instantiate(blood, hit.point, new Quaternion());
                         Destroy(curObjSpark.gameObject, 0.5f);
                     }
 
@@ -70,7 +70,7 @@ public class MachineGunController : MonoBehaviour {
                 // Sparks appear only when no blood effect was spawned for this shot.
                 if (curObjSpark == null)
                 {
-                    curObjSpark = (Transform)Instantiate(sparks, hit.point, new Quaternion());
+                    curObjSpark = Instantiate(sparks, hit.point, new Quaternion());
                     Destroy(curObjSpark.gameObject, 0.3f);
                 }
             }

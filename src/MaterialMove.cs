@@ -9,14 +9,14 @@ public class MaterialMove : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        arrow.mainTextureOffset = new Vector2(0, 0);
+        arrow.mainTextureOffset = Vector2.zero;
     }
 	
 	void FixedUpdate ()
     {
         if (arrow.mainTextureOffset.y > 1f)
         {
-            arrow.mainTextureOffset = new Vector2(0, 0);
+            arrow.mainTextureOffset = Vector2.zero;
         }
         else
             arrow.mainTextureOffset = new Vector2(0, arrow.mainTextureOffset.y + Time.fixedDeltaTime);
