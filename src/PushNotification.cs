@@ -21,8 +21,6 @@ public class PushNotification
         if (Application.platform == RuntimePlatform.Android)
         {
 			
-			string[] strings = notstrings;
-			
 			using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
 				playerActivityContext = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"); //your current activity
@@ -35,7 +33,7 @@ public class PushNotification
 						// instance.
 						notificationObject = notificationClass.CallStatic<AndroidJavaObject> ("instance");
 						notificationObject.Call ("setContext", playerActivityContext); //set context
-						notificationObject.Call ("SendNotification", strings, timeIntervalSeconds);
+						notificationObject.Call ("SendNotification", notstrings, timeIntervalSeconds);
 					}
 			}		
         }
