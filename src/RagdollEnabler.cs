@@ -27,9 +27,9 @@ public class RagdollEnabler : MonoBehaviour
 			// Each joint object must carry its own Collider and Rigidbody, or these lines throw.
 			joints[i].GetComponent<Collider>().enabled = false;
 			joints[i].GetComponent<Rigidbody>().isKinematic = true;
-			CharacterJointDisabler thisJoint = joints[i].gameObject.AddComponent<CharacterJointDisabler>();
-			thisJoint.CopyValuesAndDestroyJoint(joints[i]);
-			_jointDisablers.Add(thisJoint);
+			CharacterJointDisabler jointDisabler = joints[i].gameObject.AddComponent<CharacterJointDisabler>();
+			jointDisabler.CopyValuesAndDestroyJoint(joints[i]);
+			_jointDisablers.Add(jointDisabler);
 		}
 
 		GetComponent<Rigidbody>().useGravity = false;

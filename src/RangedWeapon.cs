@@ -45,7 +45,7 @@ public class RangedWeapon : Weapon
 			fire.gameObject.SetActive(true);
 		    Invoke("FireOff", 0.1f);
 			
-			Transform blood1 = null;
+			Transform hitEffect = null;
 			RaycastHit hit;
             Vector3 pos = fireSpot.position;
             Debug.DrawRay(pos, fireSpot.forward*100);
@@ -56,17 +56,17 @@ public class RangedWeapon : Weapon
 					if(hit.rigidbody.transform.root.GetComponent<CharLife>())
 					{
 						hit.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(damage, gameObject, 0.2f);
-						blood1 = (Transform)Instantiate(blood, hit.point, new Quaternion());
-						Destroy(blood1.gameObject, 0.5f);
+						hitEffect = (Transform)Instantiate(blood, hit.point, new Quaternion());
+						Destroy(hitEffect.gameObject, 0.5f);
 					}
 					if(hit.rigidbody != null)
 						hit.rigidbody.AddForce((fireSpot.forward*1).normalized*10000);
 					Debug.Log("single attack " + gameObject.name);
 				}
-				if(blood1 == null)
+				if(hitEffect == null)
 				{
-					blood1 = (Transform)Instantiate(sparks, hit.point, new Quaternion());
-					Destroy(blood1.gameObject, 0.3f);
+					hitEffect = (Transform)Instantiate(sparks, hit.point, new Quaternion());
+					Destroy(hitEffect.gameObject, 0.3f);
 				}
 			}
 		}

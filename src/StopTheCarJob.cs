@@ -3,17 +3,17 @@ using UnityEngine;
 public class StopTheCarJob : MonoBehaviour
 {
 	public Transform car;
-	private Transform curJob;
+	private Transform jobCar;
 	private Rigidbody rbCar;
 
 	void Start () {
 		CarWayPoint[] otm = FindObjectsOfType<CarWayPoint>();
 		CarWayPoint trg = otm[Random.Range(0, otm.Length)];
-		curJob = Instantiate(car, trg.transform.position, new Quaternion());
-		curJob.LookAt(trg.list_otm[0].transform.position);
+		jobCar = Instantiate(car, trg.transform.position, new Quaternion());
+		jobCar.LookAt(trg.list_otm[0].transform.position);
 
-		RCC_AICarController ai = curJob.gameObject.AddComponent<RCC_AICarController>();
-	    RCC_CarControllerV3 carController = curJob.gameObject.GetComponent<RCC_CarControllerV3>();
+		RCC_AICarController ai = jobCar.gameObject.AddComponent<RCC_AICarController>();
+	    RCC_CarControllerV3 carController = jobCar.gameObject.GetComponent<RCC_CarControllerV3>();
 
 		carController.canControl = true;
 		ai.limitSpeed = true;
@@ -27,25 +27,25 @@ public class StopTheCarJob : MonoBehaviour
 		if (!carController.engineRunning)
 			StartCoroutine(carController.StartEngine ());
 		
-		curJob.GetComponent<Rigidbody> ().velocity = curJob.forward*10;
-		curJob.gameObject.AddComponent<IndicateObjOnMap>();
+		jobCar.GetComponent<Rigidbody> ().velocity = jobCar.forward*10;
+		jobCar.gameObject.AddComponent<IndicateObjOnMap>();
 
-		rbCar = curJob.GetComponent<Rigidbody>();
+		rbCar = jobCar.GetComponent<Rigidbody>();
 	}
 
 	void OnDestroy ()
 	{
-		if(curJob)
-			Destroy(curJob.gameObject.GetComponent<IndicateObjOnMap>());
+		if(jobCar)
+			Destroy(jobCar.gameObject.GetComponent<IndicateObjOnMap>());
 	}
 
 	void Update () 
 	{
-		if (rbCar.velocity.magnitude < 0.5f && Vector3.Distance(curJob.position, Camera.main.transform.position) < 30)
+		if (rbCar.velocity.magnitude < 0.5f && Vector3.Distance(jobCar.position, Camera.main.transform.position) < 30)
 	    {
 	        GetComponent<BaseQuest>().Completed(true);
-	        curJob.GetComponent<RCC_AICarController>().enabled = false;
-			Destroy (curJob.gameObject, 3);
+	        jobCar.GetComponent<RCC_AICarController>().enabled = false;
+			Destroy (jobCar.gameObject, 3);
 		}
 	}
 }

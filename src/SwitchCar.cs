@@ -37,7 +37,7 @@ public class SwitchCar : MonoBehaviour
         Transform _fCar = FindCar(id);
 
         Vector3 pos = carOnRoad.position;
-        Quaternion quaternion = carOnRoad.rotation;
+        Quaternion rotation = carOnRoad.rotation;
 
 
 
@@ -47,35 +47,35 @@ public class SwitchCar : MonoBehaviour
 
         // id must be a valid index into stayPrefabsCars, or FindCar throws before this point is
         // reached.
-        Transform _tr = (Transform)Instantiate(_fCar, pos, quaternion);
+        Transform _stayCar = (Transform)Instantiate(_fCar, pos, rotation);
 
-        _tr.gameObject.AddComponent<IsCameraFarAwayThenDestroyCar>();
+        _stayCar.gameObject.AddComponent<IsCameraFarAwayThenDestroyCar>();
 
 
 
-        RCC_CarControllerV3 _r = _tr.gameObject.GetComponent<RCC_CarControllerV3>();
+        RCC_CarControllerV3 _carController = _stayCar.gameObject.GetComponent<RCC_CarControllerV3>();
 
-        if (_r)
+        if (_carController)
         {
             // KillOrStartEngine is called only while the engine runs, so the copy always ends up
             // stopped.
-            if (_r.engineRunning)
+            if (_carController.engineRunning)
             {
-                _r.KillOrStartEngine();
+                _carController.KillOrStartEngine();
             }
 
-            _r.canControl = false;
+            _carController.canControl = false;
         }
 
 
 
         if (TrafficEventMaster.Instance.OnCarSpawned != null)
         {
-            TrafficEventMaster.Instance.OnCarSpawned(_tr.GetComponent<CarLife>());
+            TrafficEventMaster.Instance.OnCarSpawned(_stayCar.GetComponent<CarLife>());
         }
 
 
-        return _tr;
+        return _stayCar;
     }
 
 

@@ -164,8 +164,8 @@ public class TaxiJob : MonoBehaviour
     void GetOutPassenger ()
     {
         Vector3 posCar = tr_playerCar.position;
-        float random = Random.Range(0, 100) > 50 ? 1 : -1;
-        tr_passenger.transform.position = new Ray(posCar, tr_playerCar.right).GetPoint(1.5f * random);
+        float side = Random.Range(0, 100) > 50 ? 1 : -1;
+        tr_passenger.transform.position = new Ray(posCar, tr_playerCar.right).GetPoint(1.5f * side);
         tr_passenger.gameObject.SetActive(true);
     }
 

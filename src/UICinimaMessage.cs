@@ -16,11 +16,11 @@ public class UICinimaMessage : MonoBehaviour
 
     public Text questionText;
  
-    public void Setup (string text)
+    public void Setup (string key)
     {
         MediatorUnityAnalytics.OfferRewardedVideo ();
 
-        questionText.text = XLocalization.Get(text);
+        questionText.text = XLocalization.Get(key);
 
         // The pause stays on until OnClickYes or OnClickExit clears it, so one of them must be
         // reached.

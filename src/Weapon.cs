@@ -29,7 +29,7 @@ public class Weapon : MonoBehaviour
 	
 	private float nextTimeShoot;
 	
-	private float strangth1;
+	private float strangth;
 
         #region Properties
 
@@ -82,7 +82,7 @@ public class Weapon : MonoBehaviour
 							{
 								this.nextTimeShoot = Time.time + this.shootingFrequency;
 								
-								SingleAttack(strangth1);
+								SingleAttack(strangth);
 							}
                         }
             }
@@ -90,7 +90,7 @@ public class Weapon : MonoBehaviour
 		
 		public virtual void StartAttack(float strength)
         {
-			strangth1 = strength;
+			strangth = strength;
             shooting = true;
         }
 
