@@ -56,7 +56,7 @@ public class RangedWeapon : Weapon
 					if(hit.rigidbody.transform.root.GetComponent<CharLife>())
 					{
 						hit.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(damage, gameObject, 0.2f);
-						hitEffect = (Transform)Instantiate(blood, hit.point, new Quaternion());
+						hitEffect = Instantiate(blood, hit.point, new Quaternion());
 						Destroy(hitEffect.gameObject, 0.5f);
 					}
 					if(hit.rigidbody != null)
@@ -65,7 +65,7 @@ public class RangedWeapon : Weapon
 				}
 				if(hitEffect == null)
 				{
-					hitEffect = (Transform)Instantiate(sparks, hit.point, new Quaternion());
+					hitEffect = Instantiate(sparks, hit.point, new Quaternion());
 					Destroy(hitEffect.gameObject, 0.3f);
 				}
 			}

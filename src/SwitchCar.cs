@@ -47,7 +47,7 @@ public class SwitchCar : MonoBehaviour
 
         // id must be a valid index into stayPrefabsCars, or FindCar throws before this point is
         // reached.
-        Transform _stayCar = (Transform)Instantiate(_fCar, pos, rotation);
+        Transform _stayCar = Instantiate(_fCar, pos, rotation);
 
         _stayCar.gameObject.AddComponent<IsCameraFarAwayThenDestroyCar>();
 

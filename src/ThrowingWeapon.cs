@@ -31,7 +31,7 @@ public class ThrowingWeapon : Weapon
 			audioSource.Stop();
 			audioSource.Play();
 			Vector3 spawnPos = transform.position;
-            GameObject missile = (GameObject)Instantiate(itemPrefab, spawnPos + transform.root.forward*0.3f, Quaternion.identity);
+            GameObject missile = Instantiate(itemPrefab, spawnPos + transform.root.forward*0.3f, Quaternion.identity);
 			missile.GetComponent<Rigidbody>().velocity = (missileDirection.x*transform.root.forward + 
 			missileDirection.y*transform.root.up + missileDirection.z*transform.root.right)*missileVelocityMagnitude;
     }
