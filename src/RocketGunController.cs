@@ -52,7 +52,6 @@ public class RocketGunController : MonoBehaviour {
 
             fire.gameObject.SetActive(true);//Включить пламя
             Invoke("FireOff", .1f);//отключить пламя
-            Transform spark_instance = null;
 
             RaycastHit hit;
             var _pos_ray = transform.position;
@@ -68,7 +67,7 @@ public class RocketGunController : MonoBehaviour {
             if (Physics.Raycast(_pos_ray, -transform.right, out hit, 100))
             {//Попали в препятствие
 
-                spark_instance = Instantiate(vzriv, hit.point, new Quaternion());//Создаем взрыв
+                Instantiate(vzriv, hit.point, new Quaternion());//Создаем взрыв
             }
         }
     }

@@ -83,8 +83,7 @@ public class TextRepainter : MonoBehaviour {
             Rect parentRect = parent.rect;
             Rect textRect = new Rect(text.rectTransform.rect.xMin + vParentRectPos.x, text.rectTransform.rect.yMin + vParentRectPos.y, 
                 text.rectTransform.rect.width, text.rectTransform.rect.height);
-            bool test = Contain(parentRect, textRect);
-            if (test)
+            if (Contain(parentRect, textRect))
             {
                 if (parent.GetComponent<Image>() != null && parent.GetComponent<Image>().enabled)
                 {

@@ -40,9 +40,7 @@ public class UIManager : MonoBehaviour
 	{
 		get
 		{
-			float multiplyer = 1;
-			
-			multiplyer = AndroidScreenInfo.Density;
+			float multiplyer = AndroidScreenInfo.Density;
 			
 			return bannerSizeInDP * multiplyer * ScreenSizeDelta;
 		}
