@@ -176,13 +176,13 @@ public class FootPassangersGenerator : MonoBehaviour
     {
         // The point is rejected when either the car check or the character check returns true,
         // each within 5 units.
-        bool isActiveCarThere = GTAUtility.CheckSpaceIsFree(targetPoint, 5f, RCC_CarControllerV3.listCarControllers);
+        bool isActiveCarThere = GTAUtility.CheckSpaceIsTaken(targetPoint, 5f, RCC_CarControllerV3.listCarControllers);
         if (isActiveCarThere)
         {
             return false;
         }
 
-        bool isActiveNpcThere = GTAUtility.CheckSpaceIsFree(targetPoint, 5f, CharLife.charls);
+        bool isActiveNpcThere = GTAUtility.CheckSpaceIsTaken(targetPoint, 5f, CharLife.charls);
         if (isActiveNpcThere)
         {
             return false;

@@ -22,13 +22,12 @@ public class GTAUtility : MonoBehaviour
 		return false;
 	}
 
-	public static bool CheckSpaceIsFree(Vector3 targetPoint, float radiuse, List<Transform> listTransform)
+	public static bool CheckSpaceIsTaken(Vector3 targetPoint, float radiuse, List<Transform> listTransform)
 	{
 		float sqrMag = radiuse*radiuse;
 		int cnt = listTransform.Count;
 		for ( int i = 0; i <cnt; i++)
 		{
-			Transform t = listTransform[i];
 			if ((targetPoint-listTransform[i].position).sqrMagnitude <= sqrMag )
 			{
 				return true;

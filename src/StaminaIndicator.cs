@@ -7,12 +7,12 @@ using UnityStandardAssets.Characters.ThirdPerson;
 
 public class StaminaIndicator : MonoBehaviour
 {
-	Image rt;
+	Image img;
 	ThirdPersonCharacter tpc;
 
 	private void Awake()
 	{
-		rt = GetComponent<Image>();
+		img = GetComponent<Image>();
 		InvokeRepeating("Work", 0, 0.1f);
 	}
 
@@ -20,7 +20,7 @@ public class StaminaIndicator : MonoBehaviour
 	{
 		if (tpc != null)
 		{
-			rt.fillAmount = tpc.staminaParam / tpc.staminaMaxParam;
+			img.fillAmount = tpc.staminaParam / tpc.staminaMaxParam;
 		}
 		else
 		{

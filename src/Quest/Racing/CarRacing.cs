@@ -30,7 +30,6 @@ namespace Quest.Racing
         public void OnStartRacing()
         {
             GetComponent<Rigidbody>().isKinematic = false;
-            RCC_AICarController ai = GetComponent<RCC_AICarController>();
             RCC_CarControllerV3 carController = GetComponent<RCC_CarControllerV3>();
             if (!carController.engineRunning) StartCoroutine(carController.StartEngine());
             // A forward speed of 10 units per second, so the car does not set off from rest.
