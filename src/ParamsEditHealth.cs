@@ -22,7 +22,7 @@ public class ParamsEditHealth : MonoBehaviour
 
 	void SetVol ()
 	{
-		CharParameters.inst.Max_health = CharParameters.inst.Max_health + (float)count/10f;
+		CharParameters.inst.Max_health = CharParameters.inst.Max_health + count/10f;
 		CharParameters.inst.ExpirencePoints = CharParameters.inst.ExpirencePoints - count;
 	}
 

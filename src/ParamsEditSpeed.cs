@@ -22,7 +22,7 @@ public class ParamsEditSpeed : MonoBehaviour
 
 	void SetVol ()
 	{
-		CharParameters.inst.Max_speed = CharParameters.inst.Max_speed + (float)count/10f;
+		CharParameters.inst.Max_speed = CharParameters.inst.Max_speed + count/10f;
 		CharParameters.inst.ExpirencePoints = CharParameters.inst.ExpirencePoints - count;
 	}
 

@@ -24,7 +24,7 @@ public class ParamsEditStamina : MonoBehaviour
 	{
 		// count doubles as the sign: with -1 this subtracts 0.1 from stamina and adds one point
 		// back.
-		CharParameters.inst.Max_stamina = CharParameters.inst.Max_stamina + (float)count/10f;
+		CharParameters.inst.Max_stamina = CharParameters.inst.Max_stamina + count/10f;
 		CharParameters.inst.ExpirencePoints = CharParameters.inst.ExpirencePoints - count;
 	}
 

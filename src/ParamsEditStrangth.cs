@@ -23,7 +23,7 @@ public class ParamsEditStrangth : MonoBehaviour
 
 	void SetVol ()
 	{
-		CharParameters.inst.Max_strangth = CharParameters.inst.Max_strangth + (float)count/10f;
+		CharParameters.inst.Max_strangth = CharParameters.inst.Max_strangth + count/10f;
 		CharParameters.inst.ExpirencePoints = CharParameters.inst.ExpirencePoints - count;
 	}
 
